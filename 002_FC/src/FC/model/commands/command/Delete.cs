@@ -1,0 +1,76 @@
+/*
+ * Deletes one file and keeps a copy under a generated name, so Undo can put the file back and
+ * Finnish can discard the copy once the update commits.
+ */
+using System;
+using System.IO;
+using FC.model.language;
+using FC.model.IO;
+using FC.model.exceptions.rollbackExceptions;
+
+namespace FC.model.commands.command
+{
+    public class Delete : Command
+    {
+        private FileInfo file;
+        private string backupDest = "";
+
+        public Delete(FileInfo file)
+        {
+            this.file = file;
+        }
+        public Delete(string filepath):this(new FileInfo(filepath))
+        {
+        }
+
+        /// <summary>
+        /// The backup is made only if the file exists. If the delete fails, the backup name is
+        /// cleared, and Undo later returns early because the file is still present.
+        /// </summary>
+        public override void Execute(){
+            if(File.Exists(this.file.FullName)){
+                this.backupDest = RSFile.GenerateNewFilename();
+                File.Copy(this.file.FullName, this.backupDest);
+            }
+
+            try {
+                File.Delete(this.file.FullName);
+            } catch (System.Exception) {
+                this.backupDest = "";
+            }
+        }
+        /// <summary>
+        /// Does nothing when the file is already present. Otherwise it copies the backup back to
+        /// the original path and then tries to delete the backup, ignoring any failure of that
+        /// delete. It throws RBFileNoFoundException when no backup exists.
+        /// </summary>
+        public override void Undo() {
+            if(this.file.FullName.Length > 0 && File.Exists(this.file.FullName))
+                return;
+            if(this.backupDest.Length > 0 && File.Exists(this.backupDest)){
+                File.Copy(this.backupDest, this.file.FullName);
+                try {
+                    File.Delete(this.backupDest);
+                } catch (Exception) {
+
+                }
+            }else{
+                throw new RBFileNoFoundException("Can't find the backed up file :" + this.backupDest);
+            }
+        }
+        /// <summary>
+        /// Commits the delete by removing the backup copy, ignoring any failure.
+        /// </summary>
+        public override void Finnish(){
+            if(this.backupDest.Length > 0 && File.Exists(this.backupDest)){
+                try {
+                    File.Delete(this.backupDest);
+                } catch (Exception) {
+                }
+            }
+        }
+        public override string GetStatusMessage() {
+            return Languages.CurrentLanguage.DeletingWord + this.file.FullName;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+/*
+ * Reads an XML attribute as a boolean; only "true", in any letter case, gives true.
+ */
+using System;
+
+namespace XMLParser.xmlFrame.item {
+	class XBool:XMLValueParser {
+		
+		
+		public XBool(AttributeName attribute):base(attribute) {
+		}
+		
+		// + Convert ------------------------------
+
+		public bool ToBool() {
+			return (this.val.ToLower().Equals("true"))?
+				true:
+				false;
+		}
+		
+	}
+}
