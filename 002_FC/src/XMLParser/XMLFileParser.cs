@@ -14,6 +14,7 @@ using XMLParser.xmlFrame;
 using XMLParser.fileInfo;
 using XMLParser.xmlFrame.item;
 using XMLParser.registryInfo;
+using Action = XMLParser.xmlFrame.item.Action;
 
 namespace XMLParser
 {

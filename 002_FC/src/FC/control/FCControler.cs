@@ -155,7 +155,7 @@ namespace FC.control
             {
                 foreach (XMLParser.fileInfo.RSFileInfo theFileInfo in this.theNewXMLFile.GetRSInfoList())
                 {
-                    if (theLocalXMLFile.MustUpdate(theFileInfo))
+                    if (theLocalXMLFile.MustUpdate(theFileInfo) || theFileInfo.GetAction().Equals(XMLParser.xmlFrame.item.Action.Remove))
                     {
                         FileInfo oldFile = new FileInfo(this.theOutputDirectory + "\\" + theFileInfo.GetRelativeInstallPath() + theFileInfo.GetFileName());
                         if (!IsInsideDirectory(this.theOutputDirectory, oldFile.FullName))
@@ -166,7 +166,7 @@ namespace FC.control
                             // whole update stops.
                             if (theFileInfo.GetPriority().Equals(POSTUPDATE_PRIORITY))
                             {
-                                String pathName = this.theInputDirectory.Trim() + theFileInfo.GetRelativeInstallPath() + theFileInfo.GetFileName();
+                                String pathName = RSDirectory.CheckPath(this.theInputDirectory.Trim()) + theFileInfo.GetRelativeInstallPath() + theFileInfo.GetFileName();
                                 if (!IsInsideDirectory(this.theInputDirectory.Trim(), pathName))
                                     throw new IOException("File path is outside the update directory : " + pathName);
                                 if (File.Exists(pathName))

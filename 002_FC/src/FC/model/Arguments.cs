@@ -21,8 +21,8 @@ namespace FC.model
             // the language; any other count leaves all paths empty and the language English.
             if (args.Length == 4 || args.Length == 5)
             {
-                InputDirectory = args[0];
-                OutputDirectory = args[1];
+                InputDirectory = args[0].TrimEnd();
+                OutputDirectory = args[1].TrimEnd();
                 NewXMLFile = args[2];
                 LocalXMLFile = args[3];
             }

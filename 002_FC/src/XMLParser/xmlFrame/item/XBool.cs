@@ -13,7 +13,7 @@ namespace XMLParser.xmlFrame.item {
 		// + Convert ------------------------------
 
 		public bool ToBool() {
-			return (this.val.ToLower().Equals("true"))?
+			return (this.value.ToLower().Equals("true"))?
 				true:
 				false;
 		}

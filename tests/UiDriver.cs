@@ -1,0 +1,69 @@
+/*
+ * Test helper: runs a program's start on an STA thread under the display and plays the user. It
+ * records and answers every message box (the button with the chosen result, else the first), and
+ * hands each other open window to the test's Act callback on that window's thread.
+ */
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Tests
+{
+    public class UiDriver
+    {
+        public readonly List<string> Messages = new List<string>();
+        public DialogResult Answer = DialogResult.OK;
+        public Action<Form> Act = delegate { };
+
+        public void Run(ThreadStart start)
+        {
+            Exception error = null;
+            Thread ui = new Thread(() => { try { start(); } catch (Exception e) { error = e; } });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            while (!ui.Join(150))
+            {
+                Form[] forms;
+                try { forms = new List<Form>(EnumerateForms()).ToArray(); } catch (InvalidOperationException) { continue; }
+                foreach (Form form in forms)
+                {
+                    try { form.Invoke((MethodInvoker)delegate { Play(form); }); } catch (Exception) { }
+                }
+            }
+            if (error != null)
+                throw new Exception("The program's thread failed", error);
+        }
+
+        private static IEnumerable<Form> EnumerateForms()
+        {
+            foreach (Form form in Application.OpenForms)
+                yield return form;
+        }
+
+        private void Play(Form form)
+        {
+            if (form.IsDisposed || !form.Visible)
+                return;
+            FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (text == null)
+            {
+                Act(form);
+                return;
+            }
+            Messages.Add((string)text.GetValue(form));
+            Button chosen = null;
+            foreach (Control control in form.Controls)
+                if (control is Button && (chosen == null || ((Button)control).DialogResult == Answer))
+                    chosen = (Button)control;
+            chosen.PerformClick();
+        }
+
+        public static Control Find(Form form, string name)
+        {
+            Control[] found = form.Controls.Find(name, true);
+            return found.Length > 0 ? found[0] : null;
+        }
+    }
+}
