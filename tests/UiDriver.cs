@@ -5,6 +5,8 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -13,6 +15,7 @@ namespace Tests
 {
     public class UiDriver
     {
+        public static readonly string Home = Path.Combine(Path.GetTempPath(), "retscreen-tests-" + Process.GetCurrentProcess().Id);
         public readonly List<string> Messages = new List<string>();
         public DialogResult Answer = DialogResult.OK;
         public Action<Form> Act = delegate { };
@@ -58,6 +61,23 @@ namespace Tests
                 if (control is Button && (chosen == null || ((Button)control).DialogResult == Answer))
                     chosen = (Button)control;
             chosen.PerformClick();
+        }
+
+        /// <summary>
+        /// Runs a scenario in a new application domain, as a new process of the program would start
+        /// (Windows Forms, the registry and the program's singletons keep per-domain state). Values
+        /// go in and come back through the domain's data.
+        /// </summary>
+        public static AppDomain RunInNewDomain(CrossAppDomainDelegate scenario, params object[] nameValuePairs)
+        {
+            // The programs' registry, application data and desktop go to a folder of this run.
+            Environment.SetEnvironmentVariable("HOME", Home);
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Home, "machine-registry"));
+            AppDomain domain = AppDomain.CreateDomain("program", null, AppDomain.CurrentDomain.SetupInformation);
+            for (int i = 0; i + 1 < nameValuePairs.Length; i += 2)
+                domain.SetData((string)nameValuePairs[i], nameValuePairs[i + 1]);
+            domain.DoCallBack(scenario);
+            return domain;
         }
 
         public static Control Find(Form form, string name)

@@ -60,16 +60,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// Runs RETScreenFC.exe's Main in a new application domain, as a new process would start it
-        /// (Windows Forms keeps per-process state). The user reads Details when offered, then
-        /// presses OK. Returns the message boxes shown.
+        /// Runs RETScreenFC.exe's Main in a new application domain. The user reads Details when
+        /// offered, then presses OK. Returns the message boxes shown.
         /// </summary>
         string[] RunUpdater(params string[] args)
         {
-            AppDomain domain = AppDomain.CreateDomain("RETScreenFC", null, AppDomain.CurrentDomain.SetupInformation);
-            domain.SetData("args", args);
-            domain.SetData("language", language);
-            domain.DoCallBack(RunUpdaterHere);
+            AppDomain domain = UiDriver.RunInNewDomain(RunUpdaterHere, "args", args, "language", language);
             details = (string)domain.GetData("details");
             update0 = domain.GetData("Update");
             testValue = domain.GetData("TestValue");
@@ -78,11 +74,8 @@ namespace Tests
 
         static void RunUpdaterHere()
         {
-            // The registry is read and written in the updater's domain: Mono keeps it in memory
-            // per domain. "-u" keeps the updater from starting RETScreen.exe again when it exits.
+            // "-u" keeps the updater from starting RETScreen.exe again when it exits.
             AppDomain here = AppDomain.CurrentDomain;
-            object lastCmd = Registry.GetValue(RS4HKCU, "LastCmd", null);
-            object language = Registry.GetValue(RS4HKLM, "installLang", null);
             Registry.SetValue(RS4HKCU, "LastCmd", "-u");
             Registry.SetValue(RS4HKLM, "installLang", here.GetData("language"));
             Registry.SetValue(RS4HKLM, "Update", 1);
@@ -106,8 +99,7 @@ namespace Tests
             here.SetData("details", details);
             here.SetData("Update", Registry.GetValue(RS4HKLM, "Update", null));
             here.SetData("TestValue", Registry.GetValue(TESTKEY, "TestValue", null));
-            Registry.SetValue(RS4HKCU, "LastCmd", lastCmd ?? "");
-            Registry.SetValue(RS4HKLM, "installLang", language ?? "");
+
             here.SetData("messages", user.Messages.ToArray());
         }
 

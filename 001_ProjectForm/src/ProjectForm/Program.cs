@@ -11,7 +11,6 @@ using System;
 using System.Windows.Forms;
 using ProjectForm.Model.Tools;
 using ProjectForm.Controlor;
-using Excel;
 using System.IO;
 using Microsoft.Win32;
 using ProjectForm.Model.Database;

@@ -22,6 +22,7 @@ using ProjectForm.Controlor.Interface;
 using ProjectForm.Model.Database;
 using ProjectForm.Model.Tools;
 using ProjectForm.Model.Settings;
+using SaveListView;
 
 namespace ProjectForm
 {
@@ -842,7 +843,7 @@ namespace ProjectForm
             //DATEMOD
             lsvProject.hiddencolumns.Add(lsvProject.Columns.IndexOfKey("dateMod"));
             //LANGUAGE3TRANSLATE
-            lsvProject.hiddencolumns.Add(lsvProject.Columns.IndexOfKey("language3translate"));
+            lsvProject.hiddencolumns.Add(lsvProject.Columns.IndexOfKey("language3Translate"));
 
             //ROW_ID
             lsvTemplate.hiddencolumns.Add(0);
@@ -857,7 +858,7 @@ namespace ProjectForm
             //DATEMOD
             lsvTemplate.hiddencolumns.Add(lsvTemplate.Columns.IndexOfKey("dateMod"));
             //LANGUAGE3TRANSLATE
-            lsvTemplate.hiddencolumns.Add(lsvTemplate.Columns.IndexOfKey("language3translate"));
+            lsvTemplate.hiddencolumns.Add(lsvTemplate.Columns.IndexOfKey("language3Translate"));
             //CLIMATE DATA
             lsvTemplate.hiddencolumns.Add(lsvTemplate.Columns.IndexOfKey("climateDataLocation"));
             //PROJECT LOCATION
@@ -1625,7 +1626,7 @@ namespace ProjectForm
                 //Determine corresponding indexes
                 indexProjectId = lsv.Columns.IndexOfKey("projectId");
                 indexHelpId = lsv.Columns.IndexOfKey("helpId");
-                indexLanguage = lsv.Columns.IndexOfKey("language3translate");
+                indexLanguage = lsv.Columns.IndexOfKey("language3Translate");
                 //Getting ids from list
                 ProjectId = indexProjectId != -1 ? lsv.SelectedItems[0].SubItems[indexProjectId].Text : STR_DEFAULT_PROJECT_ID;
                 HelpId = indexHelpId != -1 ? lsv.SelectedItems[0].SubItems[indexHelpId].Text : STR_DEFAULT_HELP_ID;

@@ -61,7 +61,7 @@ namespace ProjectForm.Model.Data
 
         private void loadProjectIntoExcel(Boolean isFromRS1, Boolean isTemplate, String sFilePath, String sProjectId, String sLanguage, Boolean isTranslating)
         {
-            Loading frmLoadRunning = null;
+            Loading frmLoadRunning = new Loading(0);
             // Project data is fetched before the save prompt, so it happens even if the user later
             // cancels.
             DataManager.getInstance().returnCorrespondingDataForProject(sProjectId, isFromRS1, isTemplate, isTranslating);
@@ -162,7 +162,7 @@ namespace ProjectForm.Model.Data
 
             // Receives the arrays after any formula rewrite, so shifted formulas are what reach
             // the sheets.
-            RETScreenWorkbook.getInstance().importProjectIntoExcel(pArray, mArray);
+            RETScreenWorkbook.getInstance().importProjectIntoExcel(pArray, mArray, frmLoadRunning);
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace ProjectForm.Model.Updater
     using System.Threading;
     using Model.Tools;
     using RSF.core.updater;
-    using RSF.core.updater.model;
+    using XMLParser;
 
     internal class LiveUpdate
     {
