@@ -1,35 +1,97 @@
 /*
- * RETScreen.exe's project window (jobs P1, P6 to P8, W1 to W10) through the program's own start,
- * Program.Main, in a new application domain each, with the registry entries an installed machine
- * has and the reference database built from its schema script.
+ * RETScreen.exe (jobs P1, P3 to P9, W1 to W8, W10, W11) through the program's own start,
+ * Program.Main, each run in a new application domain (UiDriver.RunInNewDomain) with the registry
+ * entries an installed machine has and the reference database built from its schema script.
+ * Scenario methods run in that domain: they take their values and give their results through the
+ * domain's data.
  */
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
+using Mono.Data.Sqlite;
 using Xunit;
 
 namespace Tests
 {
     [Collection("Display")]
-    public class ProjectWindowTests
+    public class ProjectWindowTests : IDisposable
     {
         const string RS4HKLM = @"HKEY_LOCAL_MACHINE\SOFTWARE\RETScreen\RETScreen4";
         const string RS4HKCU = @"HKEY_CURRENT_USER\SOFTWARE\RETScreen\RETScreen4";
+        static readonly string ProgramDir = Path.GetDirectoryName(typeof(ProjectForm.Program).Assembly.Location) + Path.DirectorySeparatorChar;
+        readonly string work = Path.Combine(UiDriver.Home, Guid.NewGuid().ToString("N"));
+
+        /// <summary>Steps of the running scenario (static fields are per domain).</summary>
+        static int step;
+        static string nextFile = "";
+
+        public ProjectWindowTests()
+        {
+            Directory.CreateDirectory(work);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(work, true);
+        }
+
+        // + In the program's domain -------------------------------------------------------------
+
+        static object Data(string name)
+        {
+            return AppDomain.CurrentDomain.GetData(name);
+        }
+
+        static void Result(string name, object value)
+        {
+            AppDomain.CurrentDomain.SetData(name, value);
+        }
 
         /// <summary>What an installed machine has: the program folder and MDAC's version.</summary>
         static void Install(string mdac)
         {
-            Registry.SetValue(RS4HKLM, "ProgramPath", Path.GetDirectoryName(typeof(ProjectForm.Program).Assembly.Location) + Path.DirectorySeparatorChar);
+            Registry.SetValue(RS4HKLM, "ProgramPath", ProgramDir);
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\DataAccess", "FullInstallVer", mdac);
             Registry.SetValue(RS4HKCU, "lastSavedRet", "");
+            Registry.SetValue(RS4HKCU, "HWND_Combination", "");
+            Registry.SetValue(RS4HKLM, "Update", 0);
         }
 
-        static ProjectForm.ProjectForm Window(Form form)
+        /// <summary>Runs Main with the args of the domain's data; the messages shown come back.</summary>
+        static void RunProgram(Action<Form> act)
         {
-            return form as ProjectForm.ProjectForm;
+            UiDriver user = new UiDriver();
+            if (Data("answer") != null)
+                user.Answer = (DialogResult)Data("answer");
+            user.Act = act;
+            user.Run(() => ProjectForm.Program.Main((string[])Data("args")));
+            Result("messages", user.Messages.ToArray());
+            Result("windows", user.Windows.ToArray());
+        }
+
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        static void Call(object owner, string method, params object[] args)
+        {
+            owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
+        }
+
+        static void Press(Form form, string button)
+        {
+            Field<Button>(form, button).PerformClick();
+        }
+
+        static void SelectTab(Form form, string tab)
+        {
+            Field<TabControl>(form, "tcProject").SelectTab(tab);
         }
 
         /// <summary>
@@ -37,11 +99,11 @@ namespace Tests
         /// </summary>
         static void SendCloseMessage(Form form)
         {
-            uint closeMessage = (uint)typeof(ProjectForm.ProjectForm).GetField("theCloseRetscreenMsgId", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-            object[] message = { Message.Create(form.Handle, (int)closeMessage, IntPtr.Zero, IntPtr.Zero) };
-            typeof(ProjectForm.ProjectForm).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, message);
+            uint closeMessage = Field<uint>(form, "theCloseRetscreenMsgId");
+            Call(form, "WndProc", Message.Create(form.Handle, (int)closeMessage, IntPtr.Zero, IntPtr.Zero));
         }
 
+        /// <summary>Header, with "-" for a hidden column, then one line a row.</summary>
         static string[] Rows(ListView list)
         {
             List<string> rows = new List<string>();
@@ -59,26 +121,164 @@ namespace Tests
             return rows.ToArray();
         }
 
-        static void ListsInFrench()
+        static string[] Names(ListView list)
+        {
+            List<string> names = new List<string>();
+            foreach (ListViewItem item in list.Items)
+                names.Add(item.SubItems[3].Text);
+            return names.ToArray();
+        }
+
+        /// <summary>Types a path into an open file dialog and opens it.</summary>
+        static void ChooseFile(Form dialog, string path)
+        {
+            foreach (Control control in AllControls(dialog))
+                if (control.GetType() == typeof(ComboBox) && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDown)
+                    control.Text = path;
+            foreach (Control control in AllControls(dialog))
+                if (control is Button && control.Text.Replace("&", "") == "Open")
+                    ((Button)control).PerformClick();
+        }
+
+        static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                yield return control;
+                foreach (Control child in AllControls(control))
+                    yield return child;
+            }
+        }
+
+        // + Files of the tests --------------------------------------------------------------------
+
+        /// <summary>A .RET file: the sample project database of Project.RET.sql, zipped.</summary>
+        string MakeRet(string name)
+        {
+            string database = Path.Combine(work, name + ".db");
+            using (SqliteConnection connection = new SqliteConnection("Data Source=" + database))
+            {
+                connection.Open();
+                new SqliteCommand(File.ReadAllText(Path.Combine(ProgramDir, "Project.RET.sql")), connection).ExecuteNonQuery();
+            }
+            string ret = Path.Combine(work, name + ".ret");
+            using (ZipArchive archive = ZipFile.Open(ret, ZipArchiveMode.Create))
+                archive.CreateEntryFromFile(database, "Project.mdb");
+            return ret;
+        }
+
+        /// <summary>The project ids and the projectCount of a .RET file.</summary>
+        string ReadRet(string ret)
+        {
+            string database = Path.Combine(work, "read.db");
+            File.Delete(database);
+            using (ZipArchive archive = ZipFile.OpenRead(ret))
+                archive.Entries[0].ExtractToFile(database);
+            using (SqliteConnection connection = new SqliteConnection("Data Source=" + database))
+            {
+                connection.Open();
+                object ids = new SqliteCommand("SELECT group_concat(projectId) FROM (SELECT DISTINCT projectId FROM ProjectData ORDER BY projectId);", connection).ExecuteScalar();
+                object count = new SqliteCommand("SELECT [Value] FROM Parameter WHERE name = 'projectCount';", connection).ExecuteScalar();
+                return ids + " count " + count;
+            }
+        }
+
+        // + P1 P3 P4 P6 P7 ----------------------------------------------------------------------
+
+        static void StartOnly()
+        {
+            Install((string)Data("mdac"));
+            RunProgram(delegate (Form form) { });
+        }
+
+        AppDomain Start(string mdac, params string[] args)
+        {
+            return UiDriver.RunInNewDomain(StartOnly, "mdac", mdac, "args", args);
+        }
+
+        [Fact]
+        public void OldDataAccessComponentsAreReportedInTheLanguage()
+        {
+            Assert.StartsWith("This software requires Microsoft Data Access Components (MDAC) version 2.6",
+                ((string[])Start("2.5").GetData("messages"))[0]);
+            Assert.StartsWith("Ce logiciel nécessite Microsoft Data Access Components (MDAC) version 2.6",
+                ((string[])Start("2.53.6200.2", "-l", "French", "-e").GetData("messages"))[0]);
+        }
+
+        [Fact]
+        public void CompactWritesACopyThatOpens()
+        {
+            string source = Path.Combine(ProgramDir, "RETScreen4.RS1");
+            string copy = Path.Combine(work, "copy.RS1");
+
+            AppDomain run = Start("2.8", "-c", source, copy, "password");
+
+            Assert.Empty((string[])run.GetData("messages"));
+            using (SqliteConnection connection = new SqliteConnection("Data Source=" + copy + ";FailIfMissing=True"))
+            {
+                connection.Open();
+                Assert.Equal(2L, new SqliteCommand("SELECT count(DISTINCT projectId) FROM ProjectData;", connection).ExecuteScalar());
+            }
+            Assert.Equal(new[] { "Wrong number of parameters to compact the file." }, (string[])Start("2.8", "-c", source).GetData("messages"));
+        }
+
+        [Fact]
+        public void CreatesAnEmptyDatabaseFile()
+        {
+            string file = Path.Combine(work, "new.ret");
+
+            AppDomain run = Start("2.8", "-cdb", file, ";LANGID=0x0409;CP=1252;COUNTRY=0", "");
+
+            Assert.Empty((string[])run.GetData("messages"));
+            using (SqliteConnection connection = new SqliteConnection("Data Source=" + file + ";FailIfMissing=True"))
+            {
+                connection.Open();
+                Assert.Equal(0L, new SqliteCommand("SELECT count(*) FROM sqlite_master;", connection).ExecuteScalar());
+            }
+            Assert.StartsWith("SQLite format 3", File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void ACrashWritesTheLogOnTheDesktop()
+        {
+            string desktop = Path.Combine(UiDriver.Home, "Desktop");
+            Directory.CreateDirectory(desktop);
+            File.Delete(Path.Combine(desktop, "RETScreenErrorLog.txt"));
+
+            AppDomain run = Start("2.8", "-l", "French", "-cdb");
+
+            Assert.StartsWith("Une erreur importante est survenue", ((string[])run.GetData("messages"))[0]);
+            Assert.Contains("Error type: System.IndexOutOfRangeException", File.ReadAllText(Path.Combine(desktop, "RETScreenErrorLog.txt")));
+        }
+
+        [Fact]
+        public void VersionSwitchOpensNoWindow()
+        {
+            AppDomain run = Start("2.8", "-v");
+
+            Assert.Empty((string[])run.GetData("messages"));
+            Assert.Empty((string[])run.GetData("windows"));
+        }
+
+        // + W1 --------------------------------------------------------------------------------------
+
+        static void ListsInTheLanguage()
         {
             Install("2.8");
-            UiDriver user = new UiDriver();
-            user.Act = delegate (Form form)
+            RunProgram(delegate (Form form)
             {
-                if (Window(form) == null)
-                    return;
-                AppDomain.CurrentDomain.SetData("title", form.Text);
-                AppDomain.CurrentDomain.SetData("caseStudies", Rows(Window(form).getLsvProject()));
-                AppDomain.CurrentDomain.SetData("templates", Rows(Window(form).getLsvTemplate()));
+                ProjectForm.ProjectForm window = form as ProjectForm.ProjectForm;
+                Result("title", form.Text);
+                Result("caseStudies", Rows(window.getLsvProject()));
+                Result("templates", Rows(window.getLsvTemplate()));
                 SendCloseMessage(form);
-            };
-            user.Run(() => ProjectForm.Program.Main(new[] { "-e", "-l", "French" }));
+            });
         }
 
         [Fact]
         public void TemplatesAndCaseStudiesAreListedInTheLanguage()
         {
-            AppDomain run = UiDriver.RunInNewDomain(ListsInFrench);
+            AppDomain run = UiDriver.RunInNewDomain(ListsInTheLanguage, "args", new[] { "-e", "-l", "French" });
 
             Assert.Equal("RETScreen - Projets", run.GetData("title"));
             Assert.Equal(new[] {
@@ -91,6 +291,84 @@ namespace Tests
                 "10|6000201|1|Projet d'électricité|Électricité|||||39800|Anglais",
                 "11|6000202|2|Projet de chauffage|Chauffage|||||39800|Français" },
                 (string[])run.GetData("templates"));
+        }
+
+        // + W2 W3 -----------------------------------------------------------------------------------
+
+        static void BrowseForProjects()
+        {
+            Install("2.8");
+            RunProgram(delegate (Form form)
+            {
+                ProjectForm.ProjectForm window = form as ProjectForm.ProjectForm;
+                if (window == null)
+                {
+                    ChooseFile(form, nextFile);
+                    return;
+                }
+                nextFile = (string)Data("text");
+                Press(form, "btnPath");
+                Result("afterText", Field<TabControl>(form, "tcProject").SelectedTab.Name);
+                nextFile = (string)Data("ret");
+                SelectTab(form, "tabRET");
+                Result("projects", Names(window.getLsvProjectsRET()));
+                Result("path", Field<TextBox>(form, "tbPath").Text);
+                SendCloseMessage(form);
+            });
+        }
+
+        [Fact]
+        public void BrowsingOpensARetFileAndRefusesAnIncompatibleOne()
+        {
+            string text = Path.Combine(work, "x.ret");
+            File.WriteAllText(text, "not a project database");
+            string ret = MakeRet("projects");
+
+            AppDomain run = UiDriver.RunInNewDomain(BrowseForProjects, "args", new[] { "-e" }, "text", text, "ret", ret);
+
+            Assert.Equal(new[] { "This project is incompatible.To update to the latest version, please download RETScreen software from the Website (http://www.downloads.example)." },
+                (string[])run.GetData("messages"));
+            Assert.Equal("tabCaseStudy", run.GetData("afterText"));
+            Assert.Equal(new[] { "Solar park", "School heating", "Parc éolien de Gaspé" }, (string[])run.GetData("projects"));
+            Assert.Equal(ret, run.GetData("path"));
+        }
+
+        static void DeleteTwoProjects()
+        {
+            Install("2.8");
+            RunProgram(delegate (Form form)
+            {
+                ProjectForm.ProjectForm window = form as ProjectForm.ProjectForm;
+                ListView list = window.getLsvProjectsRET();
+                list.Items[0].Selected = true;
+                Press(form, "btnDelete");
+                list.Items[1].Selected = true;
+                Press(form, "btnDelete");
+                list.Items[1].Selected = true;
+                Press(form, "btnDelete");
+                list.Items[1].Selected = true;
+                Press(form, "btnDelete");
+                Press(form, "btnDelConfirm");
+                Result("projects", Names(window.getLsvProjectsRET()));
+                SendCloseMessage(form);
+            });
+        }
+
+        [Fact]
+        public void MarkedProjectsAreDeletedFromTheRetFileOnYesOnly()
+        {
+            string ret = MakeRet("delete");
+
+            AppDomain no = UiDriver.RunInNewDomain(DeleteTwoProjects, "args", new[] { "-e", "-r", ret }, "answer", DialogResult.No);
+
+            Assert.Equal("1,2,3 count 3", ReadRet(ret));
+            Assert.Equal(3, ((string[])no.GetData("projects")).Length);
+
+            AppDomain yes = UiDriver.RunInNewDomain(DeleteTwoProjects, "args", new[] { "-e", "-r", ret }, "answer", DialogResult.Yes);
+
+            Assert.Equal(new[] { "Parc éolien de Gaspé" }, (string[])yes.GetData("projects"));
+            Assert.Equal("3 count 1", ReadRet(ret));
+            Assert.StartsWith("Delete project: Solar park, ", ((string[])yes.GetData("messages"))[0]);
         }
     }
 }

@@ -5,8 +5,6 @@
  */
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -15,8 +13,11 @@ namespace Tests
 {
     public class UiDriver
     {
-        public static readonly string Home = Path.Combine(Path.GetTempPath(), "retscreen-tests-" + Process.GetCurrentProcess().Id);
+        /// <summary>The tests' home (test.runsettings): registry, application data, desktop.</summary>
+        public static readonly string Home = Environment.GetEnvironmentVariable("HOME");
         public readonly List<string> Messages = new List<string>();
+        public readonly List<string> Windows = new List<string>();
+        private readonly List<Form> acting = new List<Form>();
         public DialogResult Answer = DialogResult.OK;
         public Action<Form> Act = delegate { };
 
@@ -32,7 +33,7 @@ namespace Tests
                 try { forms = new List<Form>(EnumerateForms()).ToArray(); } catch (InvalidOperationException) { continue; }
                 foreach (Form form in forms)
                 {
-                    try { form.Invoke((MethodInvoker)delegate { Play(form); }); } catch (Exception) { }
+                    try { form.BeginInvoke((MethodInvoker)delegate { Play(form); }); } catch (Exception) { }
                 }
             }
             if (error != null)
@@ -52,13 +53,22 @@ namespace Tests
             FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
             if (text == null)
             {
-                Act(form);
+                // A window whose action is still running (in a dialog it opened) is left alone.
+                if (acting.Contains(form))
+                    return;
+                if (!Windows.Contains(form.Text))
+                    Windows.Add(form.Text);
+                acting.Add(form);
+                try { Act(form); } finally { acting.Remove(form); }
                 return;
             }
+            if (acting.Contains(form))
+                return;
+            acting.Add(form);
             Messages.Add((string)text.GetValue(form));
             Button chosen = null;
             foreach (Control control in form.Controls)
-                if (control is Button && (chosen == null || ((Button)control).DialogResult == Answer))
+                if (control is Button && (chosen == null || control.Text.Replace("&", "") == Answer.ToString()))
                     chosen = (Button)control;
             chosen.PerformClick();
         }
@@ -70,9 +80,6 @@ namespace Tests
         /// </summary>
         public static AppDomain RunInNewDomain(CrossAppDomainDelegate scenario, params object[] nameValuePairs)
         {
-            // The programs' registry, application data and desktop go to a folder of this run.
-            Environment.SetEnvironmentVariable("HOME", Home);
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Home, "machine-registry"));
             AppDomain domain = AppDomain.CreateDomain("program", null, AppDomain.CurrentDomain.SetupInformation);
             for (int i = 0; i + 1 < nameValuePairs.Length; i += 2)
                 domain.SetData((string)nameValuePairs[i], nameValuePairs[i + 1]);

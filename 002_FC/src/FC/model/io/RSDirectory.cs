@@ -16,7 +16,7 @@ namespace FC.model.IO {
 		/// "C:\Temp\" comes back unchanged; a null path throws.
 		/// </summary>
 		public static string CheckPath(string path) {
-			if (path.EndsWith( "\\" ))
+			if (path.EndsWith( "\\" ) || path.EndsWith( "/" ))
 				return path;
 			else
 				return path + "\\";
