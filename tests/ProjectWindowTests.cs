@@ -23,16 +23,18 @@ namespace Tests
     {
         const string RS4HKLM = @"HKEY_LOCAL_MACHINE\SOFTWARE\RETScreen\RETScreen4";
         const string RS4HKCU = @"HKEY_CURRENT_USER\SOFTWARE\RETScreen\RETScreen4";
-        static readonly string ProgramDir = Path.GetDirectoryName(typeof(ProjectForm.Program).Assembly.Location) + Path.DirectorySeparatorChar;
-        readonly string work = Path.Combine(UiDriver.Home, Guid.NewGuid().ToString("N"));
+        internal static readonly string ProgramDir = Path.GetDirectoryName(typeof(ProjectForm.Program).Assembly.Location) + Path.DirectorySeparatorChar;
+        internal readonly string work = Path.Combine(UiDriver.Home, Guid.NewGuid().ToString("N"));
 
         /// <summary>Steps of the running scenario (static fields are per domain).</summary>
-        static int step;
+        internal static int step;
         static string nextFile = "";
 
         public ProjectWindowTests()
         {
             Directory.CreateDirectory(work);
+            // Each test starts without saved list layouts.
+            File.Delete(Path.Combine(UiDriver.Home, ".config/RETScreen/RETScreen4/ListViewSettings.dat"));
         }
 
         public void Dispose()
@@ -42,28 +44,30 @@ namespace Tests
 
         // + In the program's domain -------------------------------------------------------------
 
-        static object Data(string name)
+        internal static object Data(string name)
         {
             return AppDomain.CurrentDomain.GetData(name);
         }
 
-        static void Result(string name, object value)
+        internal static void Result(string name, object value)
         {
             AppDomain.CurrentDomain.SetData(name, value);
         }
 
         /// <summary>What an installed machine has: the program folder and MDAC's version.</summary>
-        static void Install(string mdac)
+        internal static void Install(string mdac)
         {
             Registry.SetValue(RS4HKLM, "ProgramPath", ProgramDir);
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\DataAccess", "FullInstallVer", mdac);
             Registry.SetValue(RS4HKCU, "lastSavedRet", "");
             Registry.SetValue(RS4HKCU, "HWND_Combination", "");
             Registry.SetValue(RS4HKLM, "Update", 0);
+            Registry.SetValue(RS4HKLM, "installLang", "English");
+            Registry.SetValue(RS4HKCU, "installLang", "");
         }
 
         /// <summary>Runs Main with the args of the domain's data; the messages shown come back.</summary>
-        static void RunProgram(Action<Form> act)
+        internal static void RunProgram(Action<Form> act)
         {
             UiDriver user = new UiDriver();
             if (Data("answer") != null)
@@ -74,22 +78,22 @@ namespace Tests
             Result("windows", user.Windows.ToArray());
         }
 
-        static T Field<T>(object owner, string name)
+        internal static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        static void Call(object owner, string method, params object[] args)
+        internal static void Call(object owner, string method, params object[] args)
         {
             owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
         }
 
-        static void Press(Form form, string button)
+        internal static void Press(Form form, string button)
         {
             Field<Button>(form, button).PerformClick();
         }
 
-        static void SelectTab(Form form, string tab)
+        internal static void SelectTab(Form form, string tab)
         {
             Field<TabControl>(form, "tcProject").SelectTab(tab);
         }
@@ -97,7 +101,7 @@ namespace Tests
         /// <summary>
         /// Sends the window the registered close message, as RETScreenFC.exe asks it to close.
         /// </summary>
-        static void SendCloseMessage(Form form)
+        internal static void SendCloseMessage(Form form)
         {
             uint closeMessage = Field<uint>(form, "theCloseRetscreenMsgId");
             Call(form, "WndProc", Message.Create(form.Handle, (int)closeMessage, IntPtr.Zero, IntPtr.Zero));
@@ -121,7 +125,7 @@ namespace Tests
             return rows.ToArray();
         }
 
-        static string[] Names(ListView list)
+        internal static string[] Names(ListView list)
         {
             List<string> names = new List<string>();
             foreach (ListViewItem item in list.Items)
@@ -153,15 +157,17 @@ namespace Tests
         // + Files of the tests --------------------------------------------------------------------
 
         /// <summary>A .RET file: the sample project database of Project.RET.sql, zipped.</summary>
-        string MakeRet(string name)
+        internal static string MakeRet(string work, string name)
         {
             string database = Path.Combine(work, name + ".db");
+            File.Delete(database);
             using (SqliteConnection connection = new SqliteConnection("Data Source=" + database))
             {
                 connection.Open();
                 new SqliteCommand(File.ReadAllText(Path.Combine(ProgramDir, "Project.RET.sql")), connection).ExecuteNonQuery();
             }
             string ret = Path.Combine(work, name + ".ret");
+            File.Delete(ret);
             using (ZipArchive archive = ZipFile.Open(ret, ZipArchiveMode.Create))
                 archive.CreateEntryFromFile(database, "Project.mdb");
             return ret;
@@ -322,7 +328,7 @@ namespace Tests
         {
             string text = Path.Combine(work, "x.ret");
             File.WriteAllText(text, "not a project database");
-            string ret = MakeRet("projects");
+            string ret = MakeRet(work, "projects");
 
             AppDomain run = UiDriver.RunInNewDomain(BrowseForProjects, "args", new[] { "-e" }, "text", text, "ret", ret);
 
@@ -357,7 +363,7 @@ namespace Tests
         [Fact]
         public void MarkedProjectsAreDeletedFromTheRetFileOnYesOnly()
         {
-            string ret = MakeRet("delete");
+            string ret = MakeRet(work, "delete");
 
             AppDomain no = UiDriver.RunInNewDomain(DeleteTwoProjects, "args", new[] { "-e", "-r", ret }, "answer", DialogResult.No);
 
@@ -369,6 +375,174 @@ namespace Tests
             Assert.Equal(new[] { "Parc éolien de Gaspé" }, (string[])yes.GetData("projects"));
             Assert.Equal("3 count 1", ReadRet(ret));
             Assert.StartsWith("Delete project: Solar park, ", ((string[])yes.GetData("messages"))[0]);
+        }
+        // + W5 W6 W7 W8 W10 -------------------------------------------------------------------------
+
+        static void SortAndResize()
+        {
+            Install("2.8");
+            RunProgram(delegate (Form form)
+            {
+                ProjectForm.ProjectForm window = form as ProjectForm.ProjectForm;
+                ListView list = window.getLsvProject();
+                SelectTab(form, "tabCaseStudy");
+                if (Data("sort") != null)
+                {
+                    Call(list, "OnColumnClick", new ColumnClickEventArgs(3));
+                    list.Columns[4].Width = 150;
+                    list.Columns[3].DisplayIndex = 5;
+                    Press(form, "btnOk");
+                }
+                Result("names", Names(list));
+                Result("layout", list.Columns[4].Width + " " + list.Columns[3].DisplayIndex + " " + window.getCaseStudySortedType());
+                SendCloseMessage(form);
+            });
+        }
+
+        [Fact]
+        public void ColumnSortAndLayoutChosenBeforeOkComeBackAtTheNextStart()
+        {
+            string[] args = { "-e", "-l", "English" };
+
+            AppDomain first = UiDriver.RunInNewDomain(SortAndResize, "args", args, "sort", true);
+            AppDomain next = UiDriver.RunInNewDomain(SortAndResize, "args", args);
+
+            Assert.Equal(new[] { "Chaufferie au bois", "Wind farm" }, (string[])first.GetData("names"));
+            Assert.Equal(new[] { "Chaufferie au bois", "Wind farm" }, (string[])next.GetData("names"));
+            Assert.Equal("150 5 1", next.GetData("layout"));
+        }
+
+        static void HideAndShowAColumn()
+        {
+            Install("2.8");
+            RunProgram(delegate (Form form)
+            {
+                PrintableListView.PrintableListView list = (form as ProjectForm.ProjectForm).getLsvProject();
+                SelectTab(form, "tabCaseStudy");
+                ContextMenuStrip menu = Field<ContextMenuStrip>(form, "cmsHeader");
+                List<string> widths = new List<string>();
+                for (int i = 0; i < 2; i++)
+                {
+                    // The menu opens over the header row, above the first row.
+                    Cursor.Position = list.PointToScreen(new System.Drawing.Point(20, 2));
+                    menu.Show(list, new System.Drawing.Point(20, 2));
+                    List<string> items = new List<string>();
+                    foreach (ToolStripItem item in menu.Items)
+                        items.Add(item.Text + (((ToolStripMenuItem)item).Checked ? "+" : "-"));
+                    Result("menu" + i, string.Join(",", items.ToArray()));
+                    Call(menu, "OnItemClicked", new ToolStripItemClickedEventArgs(menu.Items[1]));
+                    widths.Add(list.Columns[4].Width + (list.hiddencolumns.Contains(4) ? " hidden" : " shown"));
+                }
+                Result("widths", widths.ToArray());
+                SendCloseMessage(form);
+            });
+        }
+
+        [Fact]
+        public void TheHeaderMenuHidesAndShowsAColumn()
+        {
+            AppDomain run = UiDriver.RunInNewDomain(HideAndShowAColumn, "args", new[] { "-e", "-l", "English" });
+
+            Assert.Equal("Project name+,Type+,Project location+,Climate data location+,Prepared for-", run.GetData("menu0"));
+            Assert.Equal("Project name+,Type-,Project location+,Climate data location+,Prepared for-", run.GetData("menu1"));
+            string[] widths = (string[])run.GetData("widths");
+            Assert.Equal("0 hidden", widths[0]);
+            Assert.EndsWith(" shown", widths[1]);
+            Assert.NotEqual("0 shown", widths[1]);
+        }
+
+        static void PrintTheList()
+        {
+            Install("2.8");
+            RunProgram(delegate (Form form)
+            {
+                if (form is ProjectForm.ProjectForm)
+                {
+                    SelectTab(form, "tabCaseStudy");
+                    Press(form, "btnPrint");
+                    SendCloseMessage(form);
+                }
+                else if (form is PrintPreviewDialog)
+                {
+                    Result("previewed", ((PrintPreviewDialog)form).Document != null);
+                    form.Close();
+                }
+                else
+                {
+                    foreach (Control control in AllControls(form))
+                        if (control is Button && control.Text == "OK")
+                            ((Button)control).PerformClick();
+                }
+            });
+        }
+
+        [Fact]
+        public void PrintShowsThePageSetupThenThePreview()
+        {
+            AppDomain run = UiDriver.RunInNewDomain(PrintTheList, "args", new[] { "-e", "-l", "English" });
+
+            Assert.Empty((string[])run.GetData("messages"));
+            Assert.Contains("Page Setup", (string[])run.GetData("windows"));
+            Assert.Equal(true, run.GetData("previewed"));
+        }
+
+        static void AskForHelp()
+        {
+            Install("2.8");
+            Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", (string)Data("viewer"));
+            RunProgram(delegate (Form form)
+            {
+                ListView list = (form as ProjectForm.ProjectForm).getLsvProject();
+                SelectTab(form, "tabCaseStudy");
+                list.Items[1].Selected = true;
+                Call(list, "OnKeyUp", new KeyEventArgs(Keys.F1));
+                SendCloseMessage(form);
+            });
+            Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", null);
+        }
+
+        [Fact]
+        public void F1AsksTheHelpViewerForTheSelectedRowsTopic()
+        {
+            string asked = Path.Combine(work, "asked.txt");
+            string viewer = Path.Combine(work, "viewer.sh");
+            File.WriteAllText(viewer, "#!/bin/sh\necho \"$@\" > " + asked + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + viewer).WaitForExit();
+
+            UiDriver.RunInNewDomain(AskForHelp, "args", new[] { "-e", "-l", "English" }, "viewer", viewer);
+
+            for (int i = 0; i < 50 && !File.Exists(asked); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Equal(@"RETScreen4.chm::/html\hs6000102.htm", File.ReadAllText(asked).Trim());
+        }
+
+        static void CancelTheWindow()
+        {
+            Install("2.8");
+            RunProgram(delegate (Form form)
+            {
+                Result("registered", Registry.GetValue(RS4HKCU, "HWND_Combination", ""));
+                Press(form, "btnCancel");
+                Result("visible", form.Visible);
+                Result("closed", form.IsDisposed);
+                if (!form.IsDisposed)
+                    SendCloseMessage(form);
+            });
+            Result("afterClose", Registry.GetValue(RS4HKCU, "HWND_Combination", ""));
+        }
+
+        [Fact]
+        public void CancelHidesTheWindowUnlessARetFileIsOpen()
+        {
+            AppDomain hide = UiDriver.RunInNewDomain(CancelTheWindow, "args", new[] { "-e" });
+            AppDomain close = UiDriver.RunInNewDomain(CancelTheWindow, "args", new[] { "-e", "-r", MakeRet(work, "cancel") });
+
+            Assert.Equal(false, hide.GetData("visible"));
+            Assert.Equal(false, hide.GetData("closed"));
+            Assert.Equal(true, close.GetData("closed"));
+            Assert.Matches("^/[0-9]+-[0-9]+$", (string)close.GetData("registered"));
+            Assert.Equal("", close.GetData("afterClose"));
+            Assert.Equal("", hide.GetData("afterClose"));
         }
     }
 }

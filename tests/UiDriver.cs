@@ -18,6 +18,7 @@ namespace Tests
         public readonly List<string> Messages = new List<string>();
         public readonly List<string> Windows = new List<string>();
         private readonly List<Form> acting = new List<Form>();
+        private Exception actError;
         public DialogResult Answer = DialogResult.OK;
         public Action<Form> Act = delegate { };
 
@@ -27,8 +28,11 @@ namespace Tests
             Thread ui = new Thread(() => { try { start(); } catch (Exception e) { error = e; } });
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
+            DateTime deadline = DateTime.Now.AddSeconds(60);
             while (!ui.Join(150))
             {
+                if (DateTime.Now > deadline || actError != null)
+                    throw new Exception("The program did not finish as the test played it", actError);
                 Form[] forms;
                 try { forms = new List<Form>(EnumerateForms()).ToArray(); } catch (InvalidOperationException) { continue; }
                 foreach (Form form in forms)
@@ -59,7 +63,7 @@ namespace Tests
                 if (!Windows.Contains(form.Text))
                     Windows.Add(form.Text);
                 acting.Add(form);
-                try { Act(form); } finally { acting.Remove(form); }
+                try { Act(form); } catch (Exception e) { actError = e; } finally { acting.Remove(form); }
                 return;
             }
             if (acting.Contains(form))
