@@ -157,14 +157,14 @@ namespace Tests
         // + Files of the tests --------------------------------------------------------------------
 
         /// <summary>A .RET file: the sample project database of Project.RET.sql, zipped.</summary>
-        internal static string MakeRet(string work, string name)
+        internal static string MakeRet(string work, string name, string change = "")
         {
             string database = Path.Combine(work, name + ".db");
             File.Delete(database);
             using (SqliteConnection connection = new SqliteConnection("Data Source=" + database))
             {
                 connection.Open();
-                new SqliteCommand(File.ReadAllText(Path.Combine(ProgramDir, "Project.RET.sql")), connection).ExecuteNonQuery();
+                new SqliteCommand(File.ReadAllText(Path.Combine(ProgramDir, "Project.RET.sql")) + change, connection).ExecuteNonQuery();
             }
             string ret = Path.Combine(work, name + ".ret");
             File.Delete(ret);
@@ -337,6 +337,31 @@ namespace Tests
             Assert.Equal("tabCaseStudy", run.GetData("afterText"));
             Assert.Equal(new[] { "Solar park", "School heating", "Parc éolien de Gaspé" }, (string[])run.GetData("projects"));
             Assert.Equal(ret, run.GetData("path"));
+        }
+
+        static void ReloadAChangedFile()
+        {
+            Install("2.8");
+            RunProgram(delegate (Form form)
+            {
+                string ret = (string)Data("ret");
+                File.Copy((string)Data("changed"), ret, true);
+                File.SetLastWriteTime(ret, DateTime.Now.AddMinutes(1));
+                Call(form, "OnActivated", EventArgs.Empty);
+                Result("projects", Names((form as ProjectForm.ProjectForm).getLsvProjectsRET()));
+                SendCloseMessage(form);
+            });
+        }
+
+        [Fact]
+        public void TheListReloadsWhenTheRetFileChangesOnDisk()
+        {
+            string ret = MakeRet(work, "open");
+            string changed = MakeRet(work, "changed", "DELETE FROM ProjectData WHERE projectId = 1;");
+
+            AppDomain run = UiDriver.RunInNewDomain(ReloadAChangedFile, "args", new[] { "-e", "-r", ret }, "ret", ret, "changed", changed);
+
+            Assert.Equal(new[] { "School heating", "Parc éolien de Gaspé" }, (string[])run.GetData("projects"));
         }
 
         static void DeleteTwoProjects()

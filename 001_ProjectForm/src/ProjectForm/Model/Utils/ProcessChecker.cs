@@ -41,6 +41,15 @@ namespace ProjectForm.Model.Utils
            //Count how many instance of RETScreen is already open, since we only want to open one if.
            foreach (Process p in allProcesses)
            {
+               try
+               {
+                   p.ProcessName.ToString();
+               }
+               catch (InvalidOperationException)
+               {
+                   // Mono reads a process's name only when asked: one that has ended since is passed over.
+                   continue;
+               }
                if (p.ProcessName.Equals(Process.GetCurrentProcess().ProcessName))
                {
                    count++; 
