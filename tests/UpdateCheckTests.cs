@@ -208,5 +208,20 @@ namespace Tests
             Assert.Equal("\"-e\" \"-l\" \"French\" ", run.GetData("lastCmd"));
             Assert.Empty((string[])run.GetData("windows"));
         }
+
+        static void StartWithU()
+        {
+            InstallHere();
+            RunProgram(delegate (Form form) { });
+        }
+
+        [Fact]
+        public void ALoneUEndsAtOnce()
+        {
+            AppDomain run = UiDriver.RunInNewDomain(StartWithU, "args", new[] { "-u" }, "programDir", ProgramDir);
+
+            Assert.Empty((string[])run.GetData("windows"));
+            Assert.Empty((string[])run.GetData("messages"));
+        }
     }
 }
