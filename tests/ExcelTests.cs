@@ -29,7 +29,7 @@ namespace Tests
             RunProgram(delegate (Form form) { });
             object errorHandler = typeof(ProjectForm.Program).Assembly.GetType("ProjectForm.Model.Tools.ErrorHandler")
                 .GetMethod("getInstance").Invoke(null, null);
-            Result("trace", ((ArrayList)Field<ArrayList>(errorHandler, "messageList")).ToArray(typeof(string)));
+            Result("trace", Field<ArrayList>(errorHandler, "messageList").ToArray(typeof(string)));
         }
 
         [Fact]
