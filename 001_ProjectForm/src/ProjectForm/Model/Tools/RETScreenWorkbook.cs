@@ -231,11 +231,14 @@ namespace ProjectForm.Model.Tools
             {
                 for (int j = 0; j < mArray.GetLength(0); j++)
                 {
-                    Match mapCode = mapCodePattern.Match(mArray[j, 2].ToString());
-                    if (Convert.ToInt64(mArray[j, 0]) == Convert.ToInt64(pArray[i, 0]) && mapCode.Success)
+                    if (Convert.ToInt64(mArray[j, 0]) == Convert.ToInt64(pArray[i, 0]))
                     {
-                        ExcelAdapter.getInstance().writeValueInWorksheet(mapCode.Groups[1].Value,
-                            mapCode.Groups[2].Value + Int32.Parse(mapCode.Groups[3].Value), pArray[i, 2]);
+                        Match mapCode = mapCodePattern.Match(mArray[j, 2].ToString());
+                        if (mapCode.Success)
+                        {
+                            ExcelAdapter.getInstance().writeValueInWorksheet(mapCode.Groups[1].Value,
+                                mapCode.Groups[2].Value + Int32.Parse(mapCode.Groups[3].Value), pArray[i, 2]);
+                        }
                     }
                 }
                 frmLoadRunning.increment();
