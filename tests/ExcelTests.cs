@@ -47,7 +47,7 @@ namespace Tests
         static void OpenACaseStudy()
         {
             Install("2.8");
-            FakeExcel excel = OpenExcel("/RETScreen4.xlt");
+            FakeExcel excel = Data("withoutCST") == null ? OpenExcel("/RETScreen4.xlt") : new FakeExcel("/RETScreen4.xlt", "CHP_Intro", "INT", "MOD");
             excel.Attach(true);
             RunProgram(delegate (Form form)
             {
@@ -78,6 +78,33 @@ namespace Tests
             Assert.Equal("True True xlCalculationAutomatic xlA1", run.GetData("excel"));
             Assert.Equal("1", run.GetData("lastProject"));
             Assert.Equal(true, run.GetData("windowClosed"));
+
+            // A value for a sheet the workbook doesn't hold is passed over.
+            File.Delete(AppData + "ListViewSettings.dat");
+            run = UiDriver.RunInNewDomain(OpenACaseStudy, "args", new[] { "-e", "-l", "English" }, "withoutCST", true);
+            Assert.Contains("MOD!E640=1500;", (string)run.GetData("cells"));
+            Assert.DoesNotContain("CST!", (string)run.GetData("cells"));
+        }
+
+        static void AdjustAFormula()
+        {
+            OpenExcel("/RETScreen4.xlt").Attach(true);
+            System.Data.DataTable map = new System.Data.DataTable();
+            map.Columns.Add("id", typeof(int));
+            map.Columns.Add("name");
+            map.Columns.Add("code");
+            map.Rows.Add(1, "cost", "INT0650");
+            // A cell at row 650 outside the energy model sheet, pointing into it at rows 630 and 650.
+            object[,] project = { { 1, "", "=' '!R[-20]C+' '!RC[1]" } };
+            object extractor = typeof(ProjectForm.Program).Assembly.GetType("ProjectForm.Model.Data.DataExtractor").GetMethod("getInstance").Invoke(null, null);
+            Call(extractor, "AdjustEnergieModelSheetRows", map, project);
+            Result("formula", project[0, 2]);
+        }
+
+        [Fact]
+        public void OnTheNewMapOnlyReferencesBelowRow640OfTheEnergyModelMoveDown()
+        {
+            Assert.Equal("=' '!R[-20]C+' '!R[9]C[1]", UiDriver.RunInNewDomain(AdjustAFormula).GetData("formula"));
         }
 
         static void ChangeTheLanguageInExcel()

@@ -251,10 +251,11 @@ namespace Tests
             Directory.CreateDirectory(desktop);
             File.Delete(Path.Combine(desktop, "RETScreenErrorLog.txt"));
 
-            AppDomain run = Start("2.8", "-l", "French", "-cdb");
+            // Started from a workbook while Excel isn't there: the program finds no workbook.
+            AppDomain run = Start("2.8", "-l", "French", "-e", "-f", Path.Combine(work, "Book.xls"));
 
             Assert.StartsWith("Une erreur importante est survenue", ((string[])run.GetData("messages"))[0]);
-            Assert.Contains("Error type: System.IndexOutOfRangeException", File.ReadAllText(Path.Combine(desktop, "RETScreenErrorLog.txt")));
+            Assert.Contains("Error type: System.NullReferenceException", File.ReadAllText(Path.Combine(desktop, "RETScreenErrorLog.txt")));
         }
 
         [Fact]
@@ -401,6 +402,58 @@ namespace Tests
             Assert.Equal("3 count 1", ReadRet(ret));
             Assert.StartsWith("Delete project: Solar park, ", ((string[])yes.GetData("messages"))[0]);
         }
+
+        static void DropFiles()
+        {
+            Install("2.8");
+            RunProgram(delegate (Form form)
+            {
+                ProjectForm.ProjectForm window = form as ProjectForm.ProjectForm;
+                if (window == null)
+                {
+                    foreach (Control control in AllControls(form))
+                        if (control is Button && control.Text.Replace("&", "") == "Cancel")
+                            ((Button)control).PerformClick();
+                    return;
+                }
+                Press(form, "btnPath");
+                ListView list = window.getLsvProjectsRET();
+                list.Items[1].Selected = true;
+                Press(form, "btnDelete");
+                Drop(form, (string)Data("other"));
+                Result("projects", Names(list));
+                Press(form, "btnDelConfirm");
+                Drop(form, (string)Data("text"));
+                Result("afterText", Names(list));
+                SendCloseMessage(form);
+            });
+        }
+
+        static void Drop(Form form, string path)
+        {
+            DataObject data = new DataObject();
+            data.SetData(DataFormats.FileDrop, new[] { path });
+            data.SetData("FileNameW", new[] { path });
+            Call(form, "ProjForm1_DragDrop", form, new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.Move));
+        }
+
+        [Fact]
+        public void ADroppedRetFileOpensInPlaceOfTheLastOneWithoutItsMarksAndAnIncompatibleOneIsRefused()
+        {
+            string ret = MakeRet(work, "first");
+            string other = MakeRet(work, "other", "DELETE FROM ProjectData WHERE projectId = 1;");
+            string text = Path.Combine(work, "x.ret");
+            File.WriteAllText(text, "not a project database");
+
+            AppDomain run = UiDriver.RunInNewDomain(DropFiles, "args", new[] { "-e", "-r", ret }, "other", other, "text", text, "answer", DialogResult.Yes);
+
+            Assert.Equal(new[] { "School heating", "Parc éolien de Gaspé" }, (string[])run.GetData("projects"));
+            Assert.Equal("2,3 count 3", ReadRet(other));
+            Assert.Equal(new[] { "This project is incompatible.To update to the latest version, please download RETScreen software from the Website (http://www.downloads.example)." },
+                (string[])run.GetData("messages"));
+            Assert.Empty((string[])run.GetData("afterText"));
+        }
+
         // + W5 W6 W7 W8 W10 -------------------------------------------------------------------------
 
         static void SortAndResize()
@@ -463,9 +516,25 @@ namespace Tests
             });
         }
 
+        static void OpenTheMenuOverAnEmptyList()
+        {
+            Install("2.8");
+            RunProgram(delegate (Form form)
+            {
+                SelectTab(form, "tabRET");
+                ContextMenuStrip menu = Field<ContextMenuStrip>(form, "cmsHeader");
+                menu.Show((form as ProjectForm.ProjectForm).getLsvProjectsRET(), new System.Drawing.Point(20, 40));
+                Result("items", menu.Items.Count);
+                SendCloseMessage(form);
+            });
+        }
+
         [Fact]
         public void TheHeaderMenuHidesAndShowsAColumn()
         {
+            AppDomain empty = UiDriver.RunInNewDomain(OpenTheMenuOverAnEmptyList, "args", new[] { "-e", "-r", MakeRet(work, "empty", "DELETE FROM ProjectData;") });
+            Assert.NotEqual(0, empty.GetData("items"));
+
             AppDomain run = UiDriver.RunInNewDomain(HideAndShowAColumn, "args", new[] { "-e", "-l", "English" });
 
             Assert.Equal("Project name+,Type+,Project location+,Climate data location+,Prepared for-", run.GetData("menu0"));

@@ -77,6 +77,7 @@ namespace Tests
             // "-u" keeps the updater from starting RETScreen.exe again when it exits.
             AppDomain here = AppDomain.CurrentDomain;
             Registry.SetValue(RS4HKCU, "LastCmd", "-u");
+            Registry.CurrentUser.CreateSubKey(@"SOFTWARE\RETScreenTests").DeleteValue("TestValue", false);
             Registry.SetValue(RS4HKLM, "installLang", here.GetData("language"));
             Registry.SetValue(RS4HKLM, "Update", 1);
             string details = "";
@@ -107,8 +108,10 @@ namespace Tests
         public void AppliesTheNewManifest()
         {
             File.WriteAllText(Path.Combine(update, "b.txt"), "new b");
+            // A self-closing empty element holds no value; the ones after it are still read.
             File.WriteAllText(newXml, Manifest(2,
-                Entry("a.txt", "", 2, "add/update") + Entry("b.txt", "", 1, "add/update") + Entry("old.txt", "", 1, "remove"),
+                Entry("a.txt", "", 2, "add/update") + Entry("b.txt", "", 1, "add/update").Replace("<RelativeInstallPath></RelativeInstallPath>", "<RelativeInstallPath/>")
+                + Entry("old.txt", "", 1, "remove"),
                 Key(TESTKEY, "TestValue", "applied")));
 
             RunUpdater(update + Path.DirectorySeparatorChar + " ", install, newXml, localXml);
@@ -144,14 +147,18 @@ namespace Tests
         public void FailureAfterTheCopiesRollsThemBack()
         {
             File.WriteAllText(newXml, Manifest(2,
-                Entry("a.txt", "", 2, "add/update") + Entry("old.txt", "", 1, "remove"), Key(@"HKEY_NOWHERE\X", "Y", "Z")));
+                Entry("a.txt", "", 2, "add/update") + Entry("old.txt", "", 1, "remove"),
+                Key(TESTKEY, "TestValue", "new") + Key(@"HKEY_NOWHERE\X", "Y", "Z")));
 
-            RunUpdater(update, install, newXml, localXml);
+            string[] messages = RunUpdater(update, install, newXml, localXml);
 
             Assert.Equal("old a", File.ReadAllText(Path.Combine(install, "a.txt")));
             Assert.Equal("old", File.ReadAllText(Path.Combine(install, "old.txt")));
             Assert.Equal(1, new XMLFileParser(localXml).GetXMLVersionNo());
             Assert.NotEqual("", details);
+            // The value that did not exist before is gone again.
+            Assert.Null(testValue);
+            Assert.Single(messages);
         }
 
         [Theory]
@@ -195,6 +202,19 @@ namespace Tests
             Assert.False(local.MustUpdate(new RSFileInfo("A.TXT", "", 1, XMLParser.xmlFrame.item.Action.AddUpdate, "", "", false, "")));
             Assert.True(local.MustUpdate(new RSFileInfo("a.txt", "sub", 1, XMLParser.xmlFrame.item.Action.Execute, "", "", false, "")));
             Assert.False(local.MustUpdate(new RSFileInfo("new.txt", "", 9, XMLParser.xmlFrame.item.Action.Remove, "", "", false, "")));
+        }
+
+        [Fact]
+        public void ASelfClosingKeyEndsItselfAndAKeyWithoutActionIsWrittenBack()
+        {
+            File.WriteAllText(newXml, Manifest(2, "", "<Key/>" + Key(TESTKEY, "TestValue", "v")));
+
+            XMLFileParser manifest = new XMLFileParser(newXml);
+
+            Assert.Equal(2, manifest.GetRSRegistryInfoList().Count);
+            Assert.Equal(TESTKEY, manifest.GetRSRegistryInfoList()[1].KeyName);
+            Assert.True(manifest.ToXml(Path.Combine(root, "written.rsr")));
+            Assert.Contains("<Value>v</Value><Action></Action>", File.ReadAllText(Path.Combine(root, "written.rsr")));
         }
     }
 }

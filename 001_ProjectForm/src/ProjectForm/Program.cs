@@ -71,7 +71,8 @@ namespace ProjectForm
                     RETScreenRegistry.WriteRSKey(RETScreenRegKey.UserInBuffer, "UseCSharpToImport:" + true);
 
                     //La valeur de base est 2.59
-                    strMDAC = (String)Registry.GetValue(Registry.LocalMachine + "\\SOFTWARE\\Microsoft\\DataAccess", "FullInstallVer", "2.59");
+                    //(also when the DataAccess key itself is missing, for which GetValue gives null)
+                    strMDAC = (String)Registry.GetValue(Registry.LocalMachine + "\\SOFTWARE\\Microsoft\\DataAccess", "FullInstallVer", "2.59") ?? "2.59";
 
                     //Get the first 3 digits and change "." (if needed) with outcome of NumberDecimalSeparator
                     strMDAC = strMDAC.Substring(0, 3).Replace(".", System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
@@ -122,8 +123,16 @@ namespace ProjectForm
                           
                           if (strArg.Equals("-cdb"))
                           {
-                              DBManager.CreateEmptyDatabaseFile(args[i + 1], args[i + 2],
-                                                                args[i + 3]);
+                              // Three values must follow "-cdb", as for "-c".
+                              if (args.Length - i >= 4)
+                              {
+                                  DBManager.CreateEmptyDatabaseFile(args[i + 1], args[i + 2],
+                                                                    args[i + 3]);
+                              }
+                              else
+                              {
+                                  MessageBox.Show("Wrong number of parameters to create the file.", "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                              }
                               return;
                           }
                        }
@@ -171,7 +180,7 @@ namespace ProjectForm
                    // writeErrorLog.
                    for (int i = 0; i < args.Length; i++)
                    {
-                      if (args[i].ToLower().Equals("-l"))
+                      if (args[i].ToLower().Equals("-l") && i + 1 < args.Length)
                       {
                           strError = args[i + 1];
                       }
@@ -201,7 +210,7 @@ namespace ProjectForm
           {
              for (nIndex = 0; nIndex < args.Length; nIndex++)
              {
-                if (args[nIndex].ToLower().Equals("-l") &&
+                if (args[nIndex].ToLower().Equals("-l") && nIndex + 1 < args.Length &&
                     (!args[nIndex + 1].StartsWith("-")))
                 {
                    strLang = args[nIndex + 1];

@@ -1934,10 +1934,10 @@ namespace ProjectForm
 
             //get mouse position
             Point ptLocation = lsv.PointToClient(Control.MousePosition);
-            //get listview top bound
-            Rectangle rTopUnit = lsv.TopItem.Bounds;
+            //get listview top bound (a list with no rows has no top item, and the menu opens)
+            Rectangle rTopUnit = (lsv.TopItem != null) ? lsv.TopItem.Bounds : Rectangle.Empty;
             //check mouse position is superior to listview or not
-            if (ptLocation.Y > rTopUnit.Top)
+            if (lsv.TopItem != null && ptLocation.Y > rTopUnit.Top)
             {
                 //cancel context menu when mouse position is superior to listview top bound.
                 e.Cancel = true;
@@ -2129,11 +2129,27 @@ namespace ProjectForm
                     if (finfo.Extension.Equals(".ret", StringComparison.OrdinalIgnoreCase))
                     {
                         this.tbPath.Text = finfo.FullName;
-                        // The setTheRETPath result is not checked before the list is refilled and
-                        // the RET tab is selected.
-                        theDBManager.setTheRETPath(finfo.FullName);
-                        fillListView("tabRET");
-                        this.tcProject.SelectTab("tabRET");
+                        // As with btnPath_Click, a file that opens refills the list and discards
+                        // the old list's deletion marks; one that doesn't is reported as
+                        // incompatible and its list, marks and path are cleared.
+                        try
+                        {
+                            if (!theDBManager.setTheRETPath(finfo.FullName))
+                                throw new NotSupportedException(LanguageTool.GetWrongRETFormatMsg(theDBManager.getLanguage()));
+                            fillListView("tabRET");
+                            this.tcProject.SelectTab("tabRET");
+                            alProjectToDelete.Clear();
+                            this.btnDelConfirm.Enabled = false;
+                        }
+                        catch (NotSupportedException ex)
+                        {
+                            MessageBox.Show(ex.Message, "RETScreen", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            theDBManager.setTheRETPath("");
+                            lsvProjectsRET.Items.Clear();
+                            alProjectToDelete.Clear();
+                            this.btnDelConfirm.Enabled = false;
+                            this.tbPath.Text = "";
+                        }
                     }
                     else
                         e.Effect = DragDropEffects.None;

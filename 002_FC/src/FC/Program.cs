@@ -27,7 +27,7 @@ namespace FC {
                 MessageBox.Show(
                     e.Message,
                     Languages.CurrentLanguage.ErrorWord,
-                    MessageBoxButtons.AbortRetryIgnore,
+                    MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
             }
         }

@@ -64,14 +64,21 @@ namespace XMLParser
             if (File.Exists(xmlPath))
             {
                 XmlTextReader reader = new XmlTextReader(xmlPath);
-                // With no resolver, external references in the document are not fetched.
-                reader.XmlResolver = null;
-                FileInfo infoFile = new FileInfo(xmlPath);
-                if (infoFile.Length>0)
+                try
                 {
-                    ParseElement(reader);
+                    // With no resolver, external references in the document are not fetched.
+                    reader.XmlResolver = null;
+                    FileInfo infoFile = new FileInfo(xmlPath);
+                    if (infoFile.Length>0)
+                    {
+                        ParseElement(reader);
+                    }
                 }
-                reader.Close();
+                finally
+                {
+                    // Closed even when the document is malformed, so the file is not left locked.
+                    reader.Close();
+                }
             }
         }
 

@@ -296,9 +296,9 @@ namespace FC.control
             }
         }
         /// <summary>
-        /// Deletes the local XML file first, because File.Copy without overwrite fails on an
-        /// existing target; a failure of that delete is reported as FileInUseException. Removing
-        /// the downloaded copy afterwards is attempted, and any failure there is ignored.
+        /// Copies the new XML file over the local one in one step, so a failed copy leaves the local
+        /// file as it was; the failure is reported as FileInUseException. Removing the downloaded
+        /// copy afterwards is attempted, and any failure there is ignored.
         /// </summary>
         private void UpdateXmlFile()
         {
@@ -306,13 +306,12 @@ namespace FC.control
             {
                 try
                 {
-                    File.Delete(theLocalXMLFile.GetFullName());
+                    File.Copy(theNewXMLFile.GetFullName(), this.theLocalXMLFile.GetFullName(), true);
                 }
                 catch (Exception) { 
                     throw new FileInUseException("Can't update the file " + theLocalXMLFile.GetFullName() +
                         " because it is in use.");
                 }
-                File.Copy(theNewXMLFile.GetFullName(), this.theLocalXMLFile.GetFullName());
                 try
                 {
                     File.Delete(theNewXMLFile.GetFullName());
@@ -363,13 +362,16 @@ namespace FC.control
                         break;
                 }
                 while (true);
-                try
+                // Kill failures are ignored, each on its own, so the others are still killed; the
+                // process count below decides the result.
+                foreach (Process process in Processes)
                 {
-                    // Kill failures are ignored; the process count below decides the result.
-                    foreach (Process process in Processes)
+                    try
+                    {
                         process.Kill();
+                    }
+                    catch (Exception) { }
                 }
-                catch (Exception) { }
                 success = (Process.GetProcessesByName("RETScreen").Length == 0);
             }
             catch (Exception) { success = false; }

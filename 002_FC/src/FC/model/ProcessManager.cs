@@ -3,6 +3,7 @@
  * main application to close, checks whether Excel is running, collects main window titles by
  * process name and starts programs without waiting for them.
  */
+using System;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 
@@ -16,7 +17,7 @@ namespace FC.model {
         private static extern uint RegisterWindowMessage(string lpString);
 
         [DllImport("user32.dll")]
-        public static extern int SendMessage(int hWnd, uint Msg, long wParam, long lParam);
+        public static extern IntPtr SendMessage(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
         
         /// <summary>
         /// 0xFFFF is HWND_BROADCAST, so every top-level window gets the message;
@@ -25,9 +26,9 @@ namespace FC.model {
         /// </summary>
         public static void TellRETScreenToClose() {
 			SendMessage(
-				0xFFFF,
+				(IntPtr)0xFFFF,
 				RegisterWindowMessage(RETSCREEN_CLOSE_MSG),
-				0, 0);
+				IntPtr.Zero, IntPtr.Zero);
         }
 		
 		public static readonly string EXCEL_PROCESSNAME = "EXCEL";
@@ -56,6 +57,7 @@ namespace FC.model {
 			aProcess.StartInfo.FileName = path;
 			aProcess.StartInfo.Arguments = args;
 			aProcess.Start();
+			aProcess.Dispose();
 		}
 
 	}

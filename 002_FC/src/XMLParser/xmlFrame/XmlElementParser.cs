@@ -1,7 +1,7 @@
 /*
  * Base for parsers of one XML element that contains child elements. ParseElement walks the reader
  * and hands each child start tag to ParseNewElement. It stops at the end tag whose name matches
- * the element name, compared without regard to case.
+ * the element name, compared without regard to case, and reads nothing for a self-closing element.
  */
 using System;
 using System.Xml;
@@ -28,6 +28,8 @@ namespace XMLParser.xmlFrame
         public abstract void ParseNewElement(XmlTextReader reader);//parser for the node inside the element
 
         public void ParseElement(XmlTextReader reader){ //parser for the element
+            if (reader.IsEmptyElement) //a self-closing element has no end tag to wait for
+                stopParsing = true;
             while (!stopParsing && reader.Read()){
                 switch (reader.NodeType){         
                     case XmlNodeType.Element:

@@ -51,12 +51,18 @@ namespace ProjectForm.Model.Data
             RETScreenWorkbook.getInstance().ensureExcelIsOpened(sFilePath);
             RETScreenWorkbook.getInstance().translateWorkbook(sFormLanguage);
             // Freeze and unfreeze use the same key, so the whole load runs inside one frozen
-            // section.
+            // section, which a failed load ends too.
             RETScreenWorkbook.getInstance().freezeExcel("DataExtractor-LoadProject", true);
-            // isTranslating is true when the project language string does not contain the form
-            // language, for example project "French - x" with form "English".
-            loadProjectIntoExcel(isFromRS1, isTemplate, sFilePath, sProjectId, sProjectLanguage, !sProjectLanguage.Contains(sFormLanguage));
-            RETScreenWorkbook.getInstance().freezeExcel("DataExtractor-LoadProject", false);
+            try
+            {
+                // isTranslating is true when the project language string does not contain the form
+                // language, for example project "French - x" with form "English".
+                loadProjectIntoExcel(isFromRS1, isTemplate, sFilePath, sProjectId, sProjectLanguage, !sProjectLanguage.Contains(sFormLanguage));
+            }
+            finally
+            {
+                RETScreenWorkbook.getInstance().freezeExcel("DataExtractor-LoadProject", false);
+            }
         }
 
         private void loadProjectIntoExcel(Boolean isFromRS1, Boolean isTemplate, String sFilePath, String sProjectId, String sLanguage, Boolean isTranslating)
@@ -101,6 +107,7 @@ namespace ProjectForm.Model.Data
                     svfFile.OverwritePrompt = false;
                     frmResault = svfFile.ShowDialog();
                     String sPath = svfFile.FileName;
+                    svfFile.Dispose();
                     // Only a confirmed dialog exports the data and records the path; cancelling
                     // the dialog aborts the load like Cancel.
                     if (frmResault == DialogResult.OK)
@@ -295,10 +302,14 @@ namespace ProjectForm.Model.Data
                     MatchCollection externalReferences = externalSheetRegex.Matches(sFormulaString);
                     foreach (Match reference in externalReferences)
                     {
+                        // A same-row reference such as "!RC" has no offset, so one left over from
+                        // an earlier reference is not used for it.
                         if ((new Regex(@"R\[")).IsMatch(reference.Value))
                         {
                             offsetRow = Int32.Parse(numPatternNeg.Match(reference.Value).Value);
                         }
+                        else
+                            offsetRow = 0;
                         // Example: a cell at row 600 with R[50]C targets 650, so it becomes
                         // R[59]C; R[30]C targets 630 and is left unchanged.
                         if (Int32.Parse(sIdFormula) + offsetRow >= 640)

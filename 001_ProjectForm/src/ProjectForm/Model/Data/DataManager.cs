@@ -295,7 +295,9 @@ namespace ProjectForm.Model.Data {
                 sBatchOfQuery += (sBatchOfQuery.Equals("") ? " " : " OR ") + "ProjectId = " + lProjectId;
             }
             sQuery += sBatchOfQuery + ";";
-            DBManager.getInstance().getRETDataSet(sQuery, DataManager.STR_SHOWN_PROJECT_DATA);
+            // With no id parsed the WHERE clause would be empty, so nothing is deleted.
+            if (iBatchItemCounter > 0)
+                DBManager.getInstance().getRETDataSet(sQuery, DataManager.STR_SHOWN_PROJECT_DATA);
 
             //this query deletes physically the parameter so the program can correctly rebuild the method 
             //getRETDataSet() in DBManager

@@ -340,6 +340,12 @@ namespace ProjectForm.Model.Database
 				// be empty, by initialisation. So it'll skip in this case
 				if( theOriginalRETPath.Equals("") && sNewPath.Equals(STR_OPEN_DIALOG_DIRECTLY) == false ) {
 					if( File.Exists( sNewPath ) ) {
+						// A connection kept after a cancelled file choice is closed, so connectRET
+						// opens the new file instead of reporting the old connection.
+						if( theRETConnection != null ) {
+							theRETConnection.disconnect();
+							theRETConnection = null;
+						}
 						this.theOriginalRETPath = sNewPath;
 
 						//Decompress .ret
@@ -370,8 +376,14 @@ namespace ProjectForm.Model.Database
 							theRETConnection = null;
 							
 							// Because it's our app that created it . 
-							if( File.Exists( this.theDecompressedRETPath ) ) {
-								File.Delete( this.theDecompressedRETPath );
+							// A copy still locked after the disconnect is left behind rather than
+							// stopping the new project.
+							try {
+								if( File.Exists( this.theDecompressedRETPath ) ) {
+									File.Delete( this.theDecompressedRETPath );
+								}
+							}
+							catch( IOException ) {
 							}
 							
 							this.theOriginalRETPath = sNewPath;
@@ -402,8 +414,14 @@ namespace ProjectForm.Model.Database
 									// If theRETConnection exists, it means that another one (but the
 									// same user Choice) opened the connection, so we've
 									// got to shutdown it before reconnecting to it
+									// The previous working copy goes with its connection.
 									if( theRETConnection != null ) {
 										theRETConnection.disconnect();
+										try {
+											File.Delete( theRETConnection.getTheDBPath() );
+										}
+										catch( IOException ) {
+										}
 										theRETConnection = null;
 									}
 

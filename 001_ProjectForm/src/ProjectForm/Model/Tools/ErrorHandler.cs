@@ -611,7 +611,7 @@ namespace ProjectForm.Model.Tools
         /// Win32 call that reports whether a process runs as a 32-bit process under WOW64 on a
         /// 64-bit system; getOSVersionType uses it only on one branch.
         /// </summary>
-        [DllImport("kernel32.dll", EntryPoint = "IsWow64Process", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("kernel32.dll", EntryPoint = "IsWow64Process", CallingConvention = CallingConvention.StdCall)]
         [return: MarshalAs(UnmanagedType.Bool)]
         static extern bool IsWow64Process(IntPtr hProcess, [Out, MarshalAs(UnmanagedType.Bool)] out bool Wow64Process);
 		/// <summary>
@@ -730,6 +730,11 @@ namespace ProjectForm.Model.Tools
 			// per-user registration takes precedence.
 			if(keypathValue.Equals(""))
 			{
+				// The user subkey, when one was opened, is closed before tKey moves on.
+				if(tKey != null)
+				{
+					tKey.Close();
+				}
 				tKey = Microsoft.Win32.Registry.LocalMachine;
 				try
 				{

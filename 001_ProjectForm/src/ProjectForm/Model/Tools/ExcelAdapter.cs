@@ -164,7 +164,8 @@ namespace ProjectForm.Model.Tools
             {
                 try
                 {
-                    Type typeXLS = Type.GetTypeFromProgID(ExcelAdapter.EXCELAPP_CLSID);
+                    // throwOnError: an unregistered ProgID throws COMException instead of giving null.
+                    Type typeXLS = Type.GetTypeFromProgID(ExcelAdapter.EXCELAPP_CLSID, true);
                     return typeXLS.GUID;
                 }
                 catch (COMException)
@@ -224,6 +225,13 @@ namespace ProjectForm.Model.Tools
             catch (Exception)
             {
                 return certifyExcelIsOpen(path);
+            }
+            finally
+            {
+                if (p != null)
+                {
+                    p.Dispose();
+                }
             }
         }
 
@@ -294,6 +302,9 @@ namespace ProjectForm.Model.Tools
                 }
                 if (!isApplicationRunning())
                 {
+                    // The exception leaves the caller's culture section, so the lock it holds is
+                    // released here.
+                    changeSettings("", false);
                     throw new ExcelNotLoadingException(version);
                 }
                 return true;
@@ -328,17 +339,21 @@ namespace ProjectForm.Model.Tools
                         ErrorHandler.getInstance().addMessageSpecification("1 value assigned : isWorkbookOpened = " + isWorkbookOpened.ToString());
                     }
                     ErrorHandler.getInstance().addMessageSpecification("Check point 06 -> For each workbook that there will be in the application");
-                    foreach (Excel9.Workbook xlWorkbook in theExcelApp.Workbooks)
+                    // When Excel could not be reached there are no workbooks to look through.
+                    if (theExcelApp != null)
                     {
-                        ErrorHandler.getInstance().addMessageSpecification("Check point 07 -> Condition if the path is the same as the current workbook of the collection");
-                        if (sFilePath.ToLower().Equals(xlWorkbook.Path.ToLower() + "\\" + xlWorkbook.Name.ToLower()))
+                        foreach (Excel9.Workbook xlWorkbook in theExcelApp.Workbooks)
                         {
-                            ErrorHandler.getInstance().addMessageSpecification("Check point 08 -> If it's the case, set our workbook to this one");
-                            theExcelWorkbook = xlWorkbook;
-                            ErrorHandler.getInstance().addMessageSpecification("1 value assigned : theExcelWorkbook" + (theExcelWorkbook != null ? "" : " = null"));
-                            ErrorHandler.getInstance().addMessageSpecification("Check point 09 -> Set the boolean value to say that the workbook has been opened");
-                            isWorkbookOpened = true;
-                            break;
+                            ErrorHandler.getInstance().addMessageSpecification("Check point 07 -> Condition if the path is the same as the current workbook of the collection");
+                            if (sFilePath.ToLower().Equals(xlWorkbook.Path.ToLower() + "\\" + xlWorkbook.Name.ToLower()))
+                            {
+                                ErrorHandler.getInstance().addMessageSpecification("Check point 08 -> If it's the case, set our workbook to this one");
+                                theExcelWorkbook = xlWorkbook;
+                                ErrorHandler.getInstance().addMessageSpecification("1 value assigned : theExcelWorkbook" + (theExcelWorkbook != null ? "" : " = null"));
+                                ErrorHandler.getInstance().addMessageSpecification("Check point 09 -> Set the boolean value to say that the workbook has been opened");
+                                isWorkbookOpened = true;
+                                break;
+                            }
                         }
                     }
                 }
@@ -577,7 +592,8 @@ namespace ProjectForm.Model.Tools
         {
             Excel9.Range theRange = null;
             changeSettings("ExcelAdapter-GetRange", true);
-			if (theExcelApp != null && theExcelWorkbook != null)
+			// A sheet code name that the workbook doesn't hold gives no range.
+			if (theExcelApp != null && theExcelWorkbook != null && getWorksheet(SheetName) != null)
 			{
                 theRange = getWorksheet(SheetName).get_Range(CellName, CellName);
 	   	    }

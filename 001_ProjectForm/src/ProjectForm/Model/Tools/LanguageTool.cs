@@ -579,10 +579,13 @@ namespace ProjectForm.Model.Tools
                 {
                     // Replacements run in order: minus, then thousand separator, then decimal
                     // separator. For example, "-12.5" with the symbols "-", "," and "." becomes
-                    // "-12,5" in a culture whose decimal separator is ','.
+                    // "-12,5" in a culture whose decimal separator is ','. The thousand separator
+                    // goes through a placeholder, so a decimal separator equal to the new one is not
+                    // replaced twice: "1,234.5" becomes "1.234,5".
                     sWordCleaned = word.Replace(sCurrentMinusSymbol, NumberFormatInfo.CurrentInfo.NegativeSign);
-                    sWordCleaned = sWordCleaned.Replace(sCurrentThousandSeparator, NumberFormatInfo.CurrentInfo.NumberGroupSeparator);
+                    sWordCleaned = sWordCleaned.Replace(sCurrentThousandSeparator, "\u0001");
                     sWordCleaned = sWordCleaned.Replace(sCurrentDecimalSeparator, NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
+                    sWordCleaned = sWordCleaned.Replace("\u0001", NumberFormatInfo.CurrentInfo.NumberGroupSeparator);
 
                     // The rewritten word is kept only if CommonTool.isNumeric accepts it;
                     // otherwise the original spelling is restored. This lets hyphenated text pass
@@ -633,7 +636,7 @@ namespace ProjectForm.Model.Tools
 
             // Worked example: "a-b-c" splits into three pieces. With i at 0, the runs tried are
             // "a-b-c", "a-b" and "a". If "a-b" is found, its translation is appended, i is set to
-            // 3 - (1 - 0 + 1) = 1 and the inner loop ends. The outer increment then moves to 2,
+            // 3 - 1 - 1 = 1 and the inner loop ends. The outer increment then moves to 2,
             // where "c" alone is tried and, if not found, appended as "-c".
             for (int i = 0; i < sSplittedPartOfWord.Length; i++)
             {
@@ -665,10 +668,9 @@ namespace ProjectForm.Model.Tools
                     if (!sWordTranslated.Equals(sWordFull) || !sWordTrimmedTranslated.Equals(sWordFullTrimmed))
                     {
                         sWordToReturn = sWordToReturn + ((i == 0) ? "" : splittingCharacter + "") + ((!sWordTranslated.Equals(sWordFull)) ? sWordTranslated : sWordTrimmedTranslated);
-                        // When the run starts at index 0, i becomes the run's last index, 1 for
-                        // "a-b" above. The outer increment then resumes after the run, and the new
-                        // bound ends the inner loop.
-                        i = sSplittedPartOfWord.Length - (j - i + 1);
+                        // i becomes the run's last index, 1 for "a-b" above. The outer increment
+                        // then resumes after the run, and the new bound ends the inner loop.
+                        i = sSplittedPartOfWord.Length - j - 1;
                     }
                 }
                 // Nothing starting at i was found, so piece i is copied, with a separator before

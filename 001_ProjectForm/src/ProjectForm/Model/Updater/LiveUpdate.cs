@@ -45,6 +45,8 @@ namespace ProjectForm.Model.Updater
                             isUpdateAvailable = true;
                         }
                     }
+                    // The downloaded copy has been read; each check makes a new one.
+                    File.Delete(newTempDownloadFilePath);
                 }
                 catch (Exception)
                 {
@@ -106,7 +108,8 @@ namespace ProjectForm.Model.Updater
             object tmp1 = RETScreenRegistry.ReadRSKey(RETScreenRegKey.MachineInstallUpdateDir);
             object tmp2 = RETScreenRegistry.ReadRSKey(RETScreenRegKey.MachineInstallNewXml);
             object tmp3 = RETScreenRegistry.ReadRSKey(RETScreenRegKey.MachineInstallOldXml);
-            if (tmp1 != null && tmp2 != null && tmp3 != null)
+            // ReadRSKey gives "" for a value that is not set.
+            if (tmp1 != null && tmp2 != null && tmp3 != null && !tmp1.Equals("") && !tmp2.Equals("") && !tmp3.Equals(""))
             {
                 string newPath = (string)tmp1;
                 string oldPath = Path.GetFullPath((string)RETScreenRegistry.ReadRSKey(RETScreenRegKey.MachineInstallPath));

@@ -38,10 +38,15 @@ namespace RSF.core.updater {
                 existingFileLength = new FileInfo(file).Length;
                 // A local file exactly as long as the remote one gets no range; start then equals
                 // size and getDownloadStream returns Stream.Null. With 1000 remote bytes and 400
-                // local ones, the request asks for bytes from 400 onward and start is 400.
-                if (existingFileLength != fullSize) {
+                // local ones, the request asks for bytes from 400 onward and start is 400. A local
+                // file longer than the remote one is not part of it: it is deleted and the
+                // download starts at zero.
+                if (existingFileLength < fullSize) {
                     appendingToFile = true;
-                    httpWebRequest.AddRange((int)existingFileLength);
+                    httpWebRequest.AddRange(existingFileLength);
+                } else if (existingFileLength > fullSize) {
+                    File.Delete(file);
+                    existingFileLength = 0;
                 }
             } else if (File.Exists(file)) {
                 File.Delete(file);

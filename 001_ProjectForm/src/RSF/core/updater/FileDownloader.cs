@@ -186,6 +186,7 @@ namespace RSF.core.updater
        {
            long downloadedBytes = 0;
            long totalFileSize = 0;
+           bool isDownloadCancelled = false;
            DownloadData downloadData = null;
            try
            {
@@ -248,13 +249,16 @@ namespace RSF.core.updater
                        {
                            // Setting i to files.Count before break also ends the outer loop, so no
                            // further files are opened after a cancel.
+                           isDownloadCancelled = true;
                            i = files.Count;
                            break;
                        }
                    }
                    downloadData.Close();
                }
-               RaiseProgressChanged(totalFileSize, totalFileSize);
+               // A cancelled download doesn't report itself complete.
+               if (!isDownloadCancelled)
+                   RaiseProgressChanged(totalFileSize, totalFileSize);
            }
            finally
            {

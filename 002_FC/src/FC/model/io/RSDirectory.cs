@@ -61,10 +61,13 @@ namespace FC.model.IO {
 			foreach (FileInfo file in files) {
 				// File.Move throws when the destination exists, so the target is cleared first.
 				destFile = new FileInfo(destDirPath + "\\" + file.Name);
-				isMoved = ForceDelete(destFile);
-				File.Move(
-					file.FullName,
-					destFile.FullName);
+				// A target the user leaves in place is not moved onto, and the failure is kept.
+				if (ForceDelete(destFile))
+					File.Move(
+						file.FullName,
+						destFile.FullName);
+				else
+					isMoved = false;
 			}
 			
 			// Move directories and subdirectories

@@ -218,7 +218,7 @@ namespace FC.model.language {
 
 		public override string DeletingWord {
 			get {
-				return "Suppression de";
+				return "Suppression de ";
 			}
 		}
 

@@ -20,12 +20,12 @@ namespace FC.model.registry
         }
         /// <summary>
         /// The empty default means a value name missing under an existing key reads as an empty
-        /// string.
+        /// string; a missing key, for which GetValue gives null, reads as an empty string too.
         /// </summary>
         public static String readText(RSRegistryKey aRSRegistryKey)
         {
             Object theObj = Registry.GetValue(aRSRegistryKey.getKeyName(), aRSRegistryKey.getValueName(), "");
-            return theObj.ToString();
+            return (theObj == null) ? "" : theObj.ToString();
         }
     }
 }

@@ -1,6 +1,6 @@
 /*
  * Parses an action attribute into the Action enum by matching its text to the enum names, ignoring
- * case, or takes an Action directly; ToString gives the enum name back.
+ * case, or takes an Action directly; ToString gives the enum name back, or "" when none is set.
  */
 using System;
 
@@ -43,7 +43,7 @@ namespace XMLParser.xmlFrame.item
 
         public override String ToString()
         {
-            return value.ToString();
+            return (value == null) ? "" : value.ToString();
         }
 
         public Action ToAction()

@@ -21,11 +21,12 @@ namespace XMLParser.xmlFrame.item
 
         /// <summary>
         /// Text nodes replace the stored value, and reading stops at the first end tag it meets,
-        /// with the reader left on that tag.
+        /// with the reader left on that tag. A self-closing element holds no value and nothing is
+        /// read.
         /// </summary>
         public void parseXMLValue(System.Xml.XmlTextReader reader)
         {
-            bool stopReading = false;
+            bool stopReading = reader.IsEmptyElement;
             while (!stopReading && reader.Read())
             {
                 switch (reader.NodeType)

@@ -47,16 +47,23 @@ namespace RSF.core.updater.model
 			if (File.Exists(xmlPath))
 			{
 				XmlTextReader reader = new XmlTextReader(xmlPath);
-				// A null resolver keeps the reader from fetching external resources such as DTDs.
-				reader.XmlResolver = null;
-				FileInfo info = new FileInfo(xmlPath);
-				// A missing or empty file skips parsing, leaving both lists as the empty ones from
-				// the field initialisers.
-				if (info.Length > 0L)
+				try
 				{
-					ParseElement(reader);
+					// A null resolver keeps the reader from fetching external resources such as DTDs.
+					reader.XmlResolver = null;
+					FileInfo info = new FileInfo(xmlPath);
+					// A missing or empty file skips parsing, leaving both lists as the empty ones
+					// from the field initialisers.
+					if (info.Length > 0L)
+					{
+						ParseElement(reader);
+					}
 				}
-				reader.Close();
+				finally
+				{
+					// Closed even when the manifest is malformed, so the file is not left locked.
+					reader.Close();
+				}
 			}
 		}
 
@@ -77,6 +84,7 @@ namespace RSF.core.updater.model
 				try
 				{
 					this.ToXml(xmlWriter);
+					flag = true;
 				}
 				catch (Exception exception)
 				{

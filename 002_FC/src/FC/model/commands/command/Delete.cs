@@ -6,6 +6,7 @@ using System;
 using System.IO;
 using FC.model.language;
 using FC.model.IO;
+using FC.model.io;
 using FC.model.exceptions.rollbackExceptions;
 
 namespace FC.model.commands.command
@@ -24,8 +25,8 @@ namespace FC.model.commands.command
         }
 
         /// <summary>
-        /// The backup is made only if the file exists. If the delete fails, the backup name is
-        /// cleared, and Undo later returns early because the file is still present.
+        /// The backup is made only if the file exists. If the delete fails, the backup is removed
+        /// and FileInUseException stops the update, so the file is never taken as deleted.
         /// </summary>
         public override void Execute(){
             if(File.Exists(this.file.FullName)){
@@ -36,13 +37,16 @@ namespace FC.model.commands.command
             try {
                 File.Delete(this.file.FullName);
             } catch (System.Exception) {
+                RSFile.TryDelete(this.backupDest, false);
                 this.backupDest = "";
+                throw new FileInUseException("Can't delete the file " + this.file.FullName + " because it is in use.");
             }
         }
         /// <summary>
         /// Does nothing when the file is already present. Otherwise it copies the backup back to
         /// the original path and then tries to delete the backup, ignoring any failure of that
-        /// delete. It throws RBFileNoFoundException when no backup exists.
+        /// delete. A file that did not exist when the command ran has no backup and nothing to
+        /// restore; otherwise it throws RBFileNoFoundException when the backup is missing.
         /// </summary>
         public override void Undo() {
             if(this.file.FullName.Length > 0 && File.Exists(this.file.FullName))
@@ -54,7 +58,7 @@ namespace FC.model.commands.command
                 } catch (Exception) {
 
                 }
-            }else{
+            }else if(this.backupDest.Length > 0){
                 throw new RBFileNoFoundException("Can't find the backed up file :" + this.backupDest);
             }
         }

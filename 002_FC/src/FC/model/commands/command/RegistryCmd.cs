@@ -20,7 +20,8 @@ namespace FC.model.commands.command {
 			this.valueName = valueName;
 			this.newValue = newValue;
 			// The old value is read when the command is created, not when it runs, so Undo
-			// restores what was there at construction time; a missing key or value reads as null.
+			// restores what was there at construction time; a missing key or value reads as null, and
+			// Undo then deletes the value.
 			this.oldValue =
 				Microsoft.Win32.Registry.GetValue(
 					keyName, valueName, null);
@@ -33,7 +34,20 @@ namespace FC.model.commands.command {
 
 		public override void Undo()
 		{
-			Microsoft.Win32.Registry.SetValue(keyName, valueName, oldValue);
+			if (oldValue != null)
+			{
+				Microsoft.Win32.Registry.SetValue(keyName, valueName, oldValue);
+			}
+			else
+			{
+				// A value that did not exist before is deleted, since SetValue refuses null. The
+				// root name maps to its hive, e.g. HKEY_LOCAL_MACHINE to LocalMachine.
+				string[] theParts = keyName.Split(new char[] { '\\' }, 2);
+				Microsoft.Win32.RegistryHive theHive = (Microsoft.Win32.RegistryHive)System.Enum.Parse(typeof(Microsoft.Win32.RegistryHive), theParts[0].Replace("HKEY_", "").Replace("_", ""), true);
+				using (Microsoft.Win32.RegistryKey theKey = Microsoft.Win32.RegistryKey.OpenBaseKey(theHive, Microsoft.Win32.RegistryView.Default).OpenSubKey(theParts[1], true))
+					if (theKey != null)
+						theKey.DeleteValue(valueName, false);
+			}
 		}
 
 		public override void Finnish()

@@ -24,7 +24,8 @@ namespace RSF.core.updater.model.xmlParser.fileInfo.fileInfoItem
 
         public void parseXMLValue(XmlTextReader reader)
         {
-            bool keepReading = false;
+            // A self-closing element holds no value, so nothing is read for it.
+            bool keepReading = reader.IsEmptyElement;
             // Every Text node before the first end tag goes through setValue, so with several text
             // nodes only the last one is kept. The loop also stops when the reader runs out of
             // input.

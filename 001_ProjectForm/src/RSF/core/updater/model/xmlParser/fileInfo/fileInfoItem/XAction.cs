@@ -48,7 +48,7 @@ namespace RSF.core.updater.model.xmlParser.fileInfo.fileInfoItem
         /// </summary>
         public override string ToString()
         {
-            return value.ToString();
+            return (value == null) ? "" : value.ToString();
         }
 
         public Action ToAction()
