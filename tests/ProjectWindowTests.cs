@@ -300,6 +300,24 @@ namespace Tests
                 (string[])run.GetData("templates"));
         }
 
+        static void TranslateARunBetweenOtherPieces()
+        {
+            Install("2.8");
+            System.Reflection.Assembly program = typeof(ProjectForm.Program).Assembly;
+            Type database = program.GetType("ProjectForm.Model.Database.DBManager");
+            object manager = database.GetMethod("getInstance").Invoke(null, null);
+            database.GetMethod("setLanguage").Invoke(manager, new object[] { "French" });
+            database.GetMethod("setTheRS1Path").Invoke(manager, new object[] { ProgramDir + "RETScreen4.RS1" });
+            Result("text", program.GetType("ProjectForm.Model.Tools.LanguageTool").GetMethod("translatePartOfStringII")
+                .Invoke(null, new object[] { "x-Wind farm-y", "English", '-' }));
+        }
+
+        [Fact]
+        public void ARunOfPiecesIsTranslatedAndThePiecesAfterItAreKept()
+        {
+            Assert.Equal("x-Parc éolien-y", UiDriver.RunInNewDomain(TranslateARunBetweenOtherPieces).GetData("text"));
+        }
+
         // + W2 W3 -----------------------------------------------------------------------------------
 
         static void BrowseForProjects()

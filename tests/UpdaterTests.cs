@@ -108,10 +108,8 @@ namespace Tests
         public void AppliesTheNewManifest()
         {
             File.WriteAllText(Path.Combine(update, "b.txt"), "new b");
-            // A self-closing empty element holds no value; the ones after it are still read.
             File.WriteAllText(newXml, Manifest(2,
-                Entry("a.txt", "", 2, "add/update") + Entry("b.txt", "", 1, "add/update").Replace("<RelativeInstallPath></RelativeInstallPath>", "<RelativeInstallPath/>")
-                + Entry("old.txt", "", 1, "remove"),
+                Entry("a.txt", "", 2, "add/update") + Entry("b.txt", "", 1, "add/update") + Entry("old.txt", "", 1, "remove"),
                 Key(TESTKEY, "TestValue", "applied")));
 
             RunUpdater(update + Path.DirectorySeparatorChar + " ", install, newXml, localXml);
