@@ -71,7 +71,7 @@ namespace ProjectForm
                     RETScreenRegistry.WriteRSKey(RETScreenRegKey.UserInBuffer, "UseCSharpToImport:" + true);
 
                     //La valeur de base est 2.59
-                    //(also when the DataAccess key itself is missing, for which GetValue gives null)
+                    //A missing DataAccess key gives null rather than the default, and reads as 2.59 too
                     strMDAC = (String)Registry.GetValue(Registry.LocalMachine + "\\SOFTWARE\\Microsoft\\DataAccess", "FullInstallVer", "2.59") ?? "2.59";
 
                     //Get the first 3 digits and change "." (if needed) with outcome of NumberDecimalSeparator
