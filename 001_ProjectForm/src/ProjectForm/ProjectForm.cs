@@ -1934,10 +1934,9 @@ namespace ProjectForm
 
             //get mouse position
             Point ptLocation = lsv.PointToClient(Control.MousePosition);
-            //get listview top bound (a list with no rows has no top item, and the menu opens)
-            Rectangle rTopUnit = (lsv.TopItem != null) ? lsv.TopItem.Bounds : Rectangle.Empty;
-            //check mouse position is superior to listview or not
-            if (lsv.TopItem != null && ptLocation.Y > rTopUnit.Top)
+            //check mouse position is superior to listview top bound or not (a list with no rows has
+            //no top item, and the menu opens)
+            if (lsv.TopItem != null && ptLocation.Y > lsv.TopItem.Bounds.Top)
             {
                 //cancel context menu when mouse position is superior to listview top bound.
                 e.Cancel = true;

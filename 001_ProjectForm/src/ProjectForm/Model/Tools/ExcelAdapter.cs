@@ -593,9 +593,10 @@ namespace ProjectForm.Model.Tools
             Excel9.Range theRange = null;
             changeSettings("ExcelAdapter-GetRange", true);
 			// A sheet code name that the workbook doesn't hold gives no range.
-			if (theExcelApp != null && theExcelWorkbook != null && getWorksheet(SheetName) != null)
+			Excel9.Worksheet theSheet = (theExcelApp != null) ? getWorksheet(SheetName) : null;
+			if (theSheet != null)
 			{
-                theRange = getWorksheet(SheetName).get_Range(CellName, CellName);
+                theRange = theSheet.get_Range(CellName, CellName);
 	   	    }
             changeSettings("ExcelAdapter-GetRange", false);
             return theRange;
