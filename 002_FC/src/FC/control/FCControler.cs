@@ -226,7 +226,7 @@ namespace FC.control
 
         /// <summary>
         /// Order matters: files are copied before registry values are written, and the local XML
-        /// file is replaced last. Finnish runs only after all three succeed, so backups remain
+        /// file is replaced last. Finish runs only after all three succeed, so backups remain
         /// available for RollBack until then. If the main application is still running after the
         /// wait, nothing is changed and a reboot is suggested.
         /// </summary>
@@ -242,7 +242,7 @@ namespace FC.control
                     this.UpdateRegistry();
                     this.UpdateXmlFile();
                     theWaitForm.SetActionText("");
-                    theCommandManager.Finnish();
+                    theCommandManager.Finish();
 
                     RSDirectory.TryDeleteDir(theInputDirectory);
                     theWaitForm.SetStatus(WaitForm.Status.Ok);

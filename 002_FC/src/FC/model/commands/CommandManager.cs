@@ -1,6 +1,6 @@
 /*
  * Process-wide queue and history of undoable commands. Add queues commands, and ExecuteAll runs
- * them in order, moving each into the history once it succeeds. Finnish then lets each command
+ * them in order, moving each into the history once it succeeds. Finish then lets each command
  * clean up, or RollBack undoes them, and both empty the history. Progress goes out through
  * StatusChanged.
  */
@@ -55,9 +55,9 @@ namespace FC.model.commands {
 
         }
 
-        public void Finnish() {
+        public void Finish() {
             foreach (Command aCmd in theHistory) {
-                aCmd.Finnish();
+                aCmd.Finish();
             }
             theHistory.Clear();
         }

@@ -1,8 +1,8 @@
 /*
  * Replaces one installed file with a new one as an undoable step. Execute backs up any existing
  * target under a generated name, removes the target and copies the source in. Undo deletes
- * whatever is at the target and copies the backup back, while Finnish only deletes the backup.
- * Execute comes first and is followed by either Undo or Finnish; the backup path in backupDest is
+ * whatever is at the target and copies the backup back, while Finish only deletes the backup.
+ * Execute comes first and is followed by either Undo or Finish; the backup path in backupDest is
  * the state they share.
  */
 using System;
@@ -18,7 +18,7 @@ namespace FC.model.commands.command
         private FileInfo source;
         private FileInfo dest;
         /// <summary>
-        /// Empty means no backup was taken; Undo and Finnish both check this before touching the
+        /// Empty means no backup was taken; Undo and Finish both check this before touching the
         /// temporary file.
         /// </summary>
         private string backupDest = "";
@@ -52,7 +52,7 @@ namespace FC.model.commands.command
                     File.Copy(dest.FullName, backupDest);
                 }
                 // If the target cannot be removed, FileInUseException is thrown after the backup
-                // was already made, so the backup is left for Undo or Finnish to handle.
+                // was already made, so the backup is left for Undo or Finish to handle.
                 if (RSDirectory.ForceDelete(dest))
                 {
                     // File.Copy does not overwrite, so this step relies on ForceDelete having just
@@ -112,7 +112,7 @@ namespace FC.model.commands.command
         /// <summary>
         /// Clean the generated files by the copy.
         /// </summary>
-        public override void Finnish()
+        public override void Finish()
         {
             if (backupDest.Length > 0 && File.Exists(backupDest))
             {

@@ -1,6 +1,6 @@
 /*
  * Deletes one file and keeps a copy under a generated name, so Undo can put the file back and
- * Finnish can discard the copy once the update commits.
+ * Finish can discard the copy once the update commits.
  */
 using System;
 using System.IO;
@@ -65,7 +65,7 @@ namespace FC.model.commands.command
         /// <summary>
         /// Commits the delete by removing the backup copy, ignoring any failure.
         /// </summary>
-        public override void Finnish(){
+        public override void Finish(){
             if(this.backupDest.Length > 0 && File.Exists(this.backupDest)){
                 try {
                     File.Delete(this.backupDest);

@@ -50,7 +50,7 @@ namespace FC.model.commands.command {
 			}
 		}
 
-		public override void Finnish()
+		public override void Finish()
 		{
 
 		}
