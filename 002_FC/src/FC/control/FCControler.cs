@@ -372,7 +372,7 @@ namespace FC.control
                     }
                     catch (Exception) { }
                 }
-                success = (Process.GetProcessesByName("RETScreen").Length == 0);
+                success = (Process.GetProcessesByName(FCControler.RETSCREEN_PROCESS_NAME).Length == 0);
             }
             catch (Exception) { success = false; }
 

@@ -28,8 +28,8 @@ namespace FC.model.IO {
 		/// only after the user picks Cancel; Retry simply loops back to another delete attempt.
 		/// </summary>
 		public static bool ForceDelete(FileInfo aFile) {
-			bool done = false;
-			while (File.Exists(aFile.FullName) && !done) {
+			bool cancelled = false;
+			while (File.Exists(aFile.FullName) && !cancelled) {
 				try {
 					File.Delete(aFile.FullName);
 				} catch (Exception) {
@@ -37,13 +37,13 @@ namespace FC.model.IO {
 						Languages.CurrentLanguage.FileInUse+" "+aFile.FullName+" "+Languages.CurrentLanguage.CloseFileAndRetry,
 						"Delete",
                     	MessageBoxButtons.RetryCancel);
-					done = ((aButton == DialogResult.Abort)
+					cancelled = ((aButton == DialogResult.Abort)
 								|| (aButton == DialogResult.Ignore)
 								|| (aButton == DialogResult.Cancel));
 				}
 			}
 			
-			return !done;
+			return !cancelled;
 		}
 		
 		

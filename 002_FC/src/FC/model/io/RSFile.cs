@@ -43,9 +43,9 @@ namespace FC.model.IO
 
 		public static bool TryDelete(string path, bool TellUser)
 		{
-			bool tryAgain = false;
-			// tryAgain ends the loop: it turns true on Cancel, or at once when TellUser is false.
-			while (File.Exists(path) && !tryAgain)
+			bool giveUp = false;
+			// giveUp ends the loop: it turns true on Cancel, or at once when TellUser is false.
+			while (File.Exists(path) && !giveUp)
 			{
 				try
 				{
@@ -54,10 +54,10 @@ namespace FC.model.IO
 				catch (Exception)
 				{
 					if (TellUser)
-						tryAgain = (MessageBox.Show(Languages.CurrentLanguage.FileInUse + " " + path, Languages.CurrentLanguage.ErrorWord,
+						giveUp = (MessageBox.Show(Languages.CurrentLanguage.FileInUse + " " + path, Languages.CurrentLanguage.ErrorWord,
 							MessageBoxButtons.RetryCancel, MessageBoxIcon.Error) == DialogResult.Cancel);
 					else
-						tryAgain = true;
+						giveUp = true;
 				}
 			}
 

@@ -13,9 +13,7 @@ namespace XMLParser.xmlFrame.item {
 		// + Convert ------------------------------
 
 		public bool ToBool() {
-			return (this.value.ToLower().Equals("true"))?
-				true:
-				false;
+			return this.value.ToLower().Equals("true");
 		}
 		
 	}
