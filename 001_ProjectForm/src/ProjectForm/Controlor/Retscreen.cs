@@ -46,11 +46,11 @@ namespace ProjectForm.Controlor
         private bool RETTab = true;
         private bool isLanguageChanged = false;
         private String theLanguage = "";
-        private DBManager theDBBManager;
+        private DBManager theDBManager;
         private static ProcessChecker.CloseAppDelegate c;
         public Retscreen(String[] args)
         {
-            theDBBManager = DBManager.getInstance();
+            theDBManager = DBManager.getInstance();
             // Switches match without regard to case. A consumed value is not skipped, so the next
             // pass of the loop also tests it as a switch.
             if (args.Length > 0)
@@ -135,15 +135,15 @@ namespace ProjectForm.Controlor
                     }
                 }
             }
-            theDBBManager.setLanguage(theLanguage);
+            theDBManager.setLanguage(theLanguage);
             theProgramPath = (String)RETScreenRegistry.ReadRSKey(RETScreenRegKey.MachineProgramPath);
             theProgramPath = FileTool.checkPath(theProgramPath);
             theRS1Path = theProgramPath + Program.STR_RS1_NAME;
             
-            theDBBManager.setTheRS1Path(theRS1Path);
+            theDBManager.setTheRS1Path(theRS1Path);
             // Ends the whole process with code -1, so nothing after this runs without a connected
             // main database.
-            if (!theDBBManager.isRS1Connected())
+            if (!theDBManager.isRS1Connected())
             {
                 MessageBox.Show(null, "Can't find the main database", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                 System.Environment.Exit(-1);
@@ -152,14 +152,14 @@ namespace ProjectForm.Controlor
             // An unsupported path only shows a message, and startup continues with the window.
             try
             {
-                theDBBManager.setTheRETPath(theRETPath);
+                theDBManager.setTheRETPath(theRETPath);
             }
             catch (NotSupportedException e)
             {
                 MessageBox.Show(e.Message, "RETScreen", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
-            theProjectForm = new ProjectForm(theDBBManager, isOpenedFromExcel, theFileOpened, RETTab, this);
+            theProjectForm = new ProjectForm(theDBManager, isOpenedFromExcel, theFileOpened, RETTab, this);
             // Records the window handle in the registry; closing() removes the same string.
             OneInstanceChecker.writeHWNDCombinationToReg(theProjectForm.Handle.ToString());
 

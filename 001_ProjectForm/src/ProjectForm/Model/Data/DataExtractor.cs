@@ -27,7 +27,7 @@ namespace ProjectForm.Model.Data
         /// <summary>
         /// Single shared instance, created lazily by getInstance.
         /// </summary>
-        private static DataExtractor theDataExtrator;
+        private static DataExtractor theDataExtractor;
     
         private DataExtractor()
         {
@@ -38,11 +38,11 @@ namespace ProjectForm.Model.Data
         /// </summary>
         public static DataExtractor getInstance()
         {
-            if (theDataExtrator == null)
+            if (theDataExtractor == null)
             {
-                theDataExtrator = new DataExtractor();
+                theDataExtractor = new DataExtractor();
             }
-            return theDataExtrator;
+            return theDataExtractor;
         }
 
         /* Load the project into the excel file ##########################################*/
@@ -376,22 +376,22 @@ namespace ProjectForm.Model.Data
         private DataRow quickFind(int iValueToFind, DataTable dttTable, String sColumnToCheck)
         {
             int start, end, pos, candidatePos;
-            Boolean isStillSearching = false;
+            Boolean isFound = false;
             DataRow candidateRow = null ;
-            isStillSearching = false;
+            isFound = false;
             start = 0;
             end = dttTable.Rows.Count - 1;
             pos = (start + end) / 2;
 
-            // isStillSearching turns true once a match is found, which ends the loop; the loop
+            // isFound turns true once a match is found, which ends the loop; the loop
             // also ends when start passes end.
-            while (!isStillSearching && (start <= end))
+            while (!isFound && (start <= end))
             {
                 candidatePos = Int32.Parse(dttTable.Rows[pos][sColumnToCheck].ToString() );
                 if (candidatePos == iValueToFind) 
                 {
                     candidateRow = dttTable.Rows[pos]; 
-                    isStillSearching = true; 
+                    isFound = true; 
                 } 
                 else if (candidatePos > iValueToFind)
                 {

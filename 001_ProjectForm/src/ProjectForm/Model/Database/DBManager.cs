@@ -313,21 +313,21 @@ namespace ProjectForm.Model.Database
 				theRETConnection = null;
 				
 				// Because it's our app that created it . 
-				bool tryToDelete = false;
+				bool isDeleteDone = false;
 				// Up to six delete attempts (0 to 5); a missing file or the OK flag ends the loop
-				// at once, and a thrown delete leaves tryToDelete false for another pass.
-				for( int currentAttempt = 0 ; !tryToDelete && currentAttempt <= 5 ; ++currentAttempt ) {
+				// at once, and a thrown delete leaves isDeleteDone false for another pass.
+				for( int currentAttempt = 0 ; !isDeleteDone && currentAttempt <= 5 ; ++currentAttempt ) {
 					try {
 						if( File.Exists( theDecompressedRETPath ) && !isAboutToDieAndClickedOnOk ){
 							File.Delete( theDecompressedRETPath );
-							tryToDelete = true;
+							isDeleteDone = true;
 						}
 						else {
-							tryToDelete = true;
+							isDeleteDone = true;
 						}
 					}
 					catch(Exception e) {
-						tryToDelete = false;
+						isDeleteDone = false;
 					}
 				}
 
@@ -604,19 +604,19 @@ namespace ProjectForm.Model.Database
 			/// </summary>
 			public void disconnect()
 			{
-				int sCurrentAttempt = 0;
-				bool tryToDisconnect = false;
+				int iCurrentAttempt = 0;
+				bool isDisconnected = false;
 				
-				while( !tryToDisconnect && isConnected() ) {
+				while( !isDisconnected && isConnected() ) {
 					try {
 						this.theConnection.Close();
-						tryToDisconnect = true;
+						isDisconnected = true;
 					}
 					catch(Exception e) {
-						tryToDisconnect = false;
+						isDisconnected = false;
 					}
 					
-					sCurrentAttempt++;
+					iCurrentAttempt++;
 				}
 			}
 

@@ -369,15 +369,15 @@ namespace ProjectForm.Model.Tools
             bool leadingSpaceTrimmed = false;
             bool trailingSpaceTrimmed = false;
             // low and high bound the search window over row indexes, with high exclusive at the
-            // start. iMyEquivalentSquared is the middle row and iDictionarySize the row that
+            // start. iMiddleRow is the middle row and iFoundRow the row that
             // matched.
             int low = 0;
             int high = 0;
             int nCompare = 0;
             int nCompare2 = 0;
             int nCompare3 = 0;
-            int iDictionarySize = 0;
-            int iMyEquivalentSquared = 0;
+            int iFoundRow = 0;
+            int iMiddleRow = 0;
             string sWordTranslated = "";
             string sWordToFindUpper = "";
             string sWordToFindMedium = "";
@@ -409,7 +409,7 @@ namespace ProjectForm.Model.Tools
                 low = 0;
                 high = dt.Rows.Count;
                 // Example with 10 rows: low is 0, high is 10 and the first middle row is 5.
-                iMyEquivalentSquared = (low + high) / 2;
+                iMiddleRow = (low + high) / 2;
 
                 // The loop ends on a match, or when low and high are equal or adjacent. Without a
                 // match, sWordTranslated stays empty.
@@ -419,9 +419,9 @@ namespace ProjectForm.Model.Tools
                     // Each step compares the word with the middle row and both of its neighbours,
                     // so a match one row off the middle is caught in the same step. The neighbour
                     // reads are guarded at both ends of the table and use "" when out of range.
-                    sWordToFindUpper = (iMyEquivalentSquared - 1) >= 0 ? dt.Rows[iMyEquivalentSquared - 1][STR_DEFAULT_LANGUAGE].ToString() : "";
-                    sWordToFindMedium = dt.Rows[iMyEquivalentSquared][STR_DEFAULT_LANGUAGE].ToString();
-                    sWordToFindLower = (iMyEquivalentSquared + 1) < dt.Rows.Count ? dt.Rows[iMyEquivalentSquared + 1][STR_DEFAULT_LANGUAGE].ToString() : "";
+                    sWordToFindUpper = (iMiddleRow - 1) >= 0 ? dt.Rows[iMiddleRow - 1][STR_DEFAULT_LANGUAGE].ToString() : "";
+                    sWordToFindMedium = dt.Rows[iMiddleRow][STR_DEFAULT_LANGUAGE].ToString();
+                    sWordToFindLower = (iMiddleRow + 1) < dt.Rows.Count ? dt.Rows[iMiddleRow + 1][STR_DEFAULT_LANGUAGE].ToString() : "";
                     nCompare = sWord.CompareTo(sWordToFindUpper);
                     nCompare2 = sWord.CompareTo(sWordToFindMedium);
                     nCompare3 = sWord.CompareTo(sWordToFindLower);
@@ -432,21 +432,21 @@ namespace ProjectForm.Model.Tools
                     if (nCompare == 0 || nCompare2 == 0 || nCompare3 == 0)
                     {
                         if (nCompare == 0)
-                            iDictionarySize = iMyEquivalentSquared - 1;
+                            iFoundRow = iMiddleRow - 1;
 
                         if (nCompare2 == 0)
-                            iDictionarySize = iMyEquivalentSquared;
+                            iFoundRow = iMiddleRow;
 
                         if (nCompare3 == 0)
-                            iDictionarySize = iMyEquivalentSquared + 1;
+                            iFoundRow = iMiddleRow + 1;
 
                         // The current-language cell of the matched row is used. A blank cell falls
                         // back to the row's English text, so a hit yields at least the English
                         // wording.
-                        sWordTranslated = dt.Rows[iDictionarySize][sLanguage].ToString();
+                        sWordTranslated = dt.Rows[iFoundRow][sLanguage].ToString();
 
                         if (sWordTranslated.Equals(""))
-                            sWordTranslated = dt.Rows[iDictionarySize][STR_DEFAULT_LANGUAGE].ToString();
+                            sWordTranslated = dt.Rows[iFoundRow][STR_DEFAULT_LANGUAGE].ToString();
 
                         isFound = true;
                     }
@@ -456,12 +456,12 @@ namespace ProjectForm.Model.Tools
                         // window moves up. In the 10-row example low becomes 5, the next middle is
                         // 7, and rows 6, 7 and 8 are checked.
                         if (nCompare2 > 0)
-                            low = iMyEquivalentSquared;
+                            low = iMiddleRow;
                         else
-                            high = iMyEquivalentSquared;
+                            high = iMiddleRow;
                     }
 
-                    iMyEquivalentSquared = (low + high) / 2;
+                    iMiddleRow = (low + high) / 2;
                 }
 
                 // Empty here means the search missed. The fallbacks below run only in the outer,

@@ -68,26 +68,26 @@ namespace ProjectForm.Model.Tools {
         public static RETScreenRegKey ExcelUserInstallPath = new RETScreenRegKey(Registry.CurrentUser, "", @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\excel.exe");
         public static RETScreenRegKey ExcelMachineInstallPath = new RETScreenRegKey(Registry.LocalMachine, "", @"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\excel.exe");
 
-        private string theSubkey = "";
+        private string theValueName = "";
         private string thePath = "";
 
         /// <summary>
         /// Keys built with this form all use the application's shared registry path.
         /// </summary>
-        private RETScreenRegKey(RegistryKey Registry, string sSubkey) {
-            this.theSubkey = sSubkey;
+        private RETScreenRegKey(RegistryKey Registry, string sValueName) {
+            this.theValueName = sValueName;
             this.theRegistry = Registry;
             this.thePath = sRegistryPath;
         }
 
-        private RETScreenRegKey(RegistryKey registry, string subkey, string registryPath) {
-            this.theSubkey = subkey;
+        private RETScreenRegKey(RegistryKey registry, string valueName, string registryPath) {
+            this.theValueName = valueName;
             this.theRegistry = registry;
             this.thePath = registryPath;
         }
 
         override public string ToString() {
-            return this.theSubkey;
+            return this.theValueName;
         }
 
         public string getRegistryPath() {

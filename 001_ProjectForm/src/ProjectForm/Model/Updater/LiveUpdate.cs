@@ -105,16 +105,16 @@ namespace ProjectForm.Model.Updater
         public static bool FinishUpdate()
         {
             bool isUpdateFinished = false;
-            object tmp1 = RETScreenRegistry.ReadRSKey(RETScreenRegKey.MachineInstallUpdateDir);
-            object tmp2 = RETScreenRegistry.ReadRSKey(RETScreenRegKey.MachineInstallNewXml);
-            object tmp3 = RETScreenRegistry.ReadRSKey(RETScreenRegKey.MachineInstallOldXml);
+            object updateDirValue = RETScreenRegistry.ReadRSKey(RETScreenRegKey.MachineInstallUpdateDir);
+            object newXmlValue = RETScreenRegistry.ReadRSKey(RETScreenRegKey.MachineInstallNewXml);
+            object oldXmlValue = RETScreenRegistry.ReadRSKey(RETScreenRegKey.MachineInstallOldXml);
             // ReadRSKey gives "" for a value that is not set.
-            if (tmp1 != null && tmp2 != null && tmp3 != null && !tmp1.Equals("") && !tmp2.Equals("") && !tmp3.Equals(""))
+            if (updateDirValue != null && newXmlValue != null && oldXmlValue != null && !updateDirValue.Equals("") && !newXmlValue.Equals("") && !oldXmlValue.Equals(""))
             {
-                string newPath = (string)tmp1;
+                string newPath = (string)updateDirValue;
                 string oldPath = Path.GetFullPath((string)RETScreenRegistry.ReadRSKey(RETScreenRegKey.MachineInstallPath));
-                string newXml = (string)tmp2;
-                string oldXml = (string)tmp3;
+                string newXml = (string)newXmlValue;
+                string oldXml = (string)oldXmlValue;
                 string retscreenPath = Path.GetFullPath((string)RETScreenRegistry.ReadRSKey(RETScreenRegKey.MachineProgramPath));
                 // Finish update for RETScreen User Files 
                 Process pros = new Process();

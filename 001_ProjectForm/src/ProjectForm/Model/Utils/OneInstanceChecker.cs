@@ -196,16 +196,16 @@ namespace ProjectForm.Model.Utils
                     // RemoveEmptyEntries drops the empty piece before the leading slash, so
                     // "/1200-abc/3400-x" yields "1200-abc" and "3400-x".
                     string[] fromReg = combinations.Trim().Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-                    int proid;
+                    int processId;
                     string[] procHWND;
                     foreach (string procHWNDCombination in fromReg)
                     {
                         procHWND = procHWNDCombination.Split(new char[] { '-' });
                         // A piece whose id part is not an integer throws here. The catch below
                         // then ends the whole sweep, so later entries are left unchecked.
-                        proid = int.Parse(procHWND[0]);
+                        processId = int.Parse(procHWND[0]);
 
-                        if (!IsProcessRunning(proid))
+                        if (!IsProcessRunning(processId))
                         {
                             // This call rewrites the registry value and also replaces
                             // handleCombination, so a later deleteHWNDCombinationFromReg in this
@@ -228,15 +228,15 @@ namespace ProjectForm.Model.Utils
             // Takes a snapshot of all processes. The loop stops at the first matching id, and the
             // flag doubles as the result.
             Process[] procs = Process.GetProcesses();
-            bool skip = false;
-            for (int i = 0; i < procs.Length && !skip; i++ )
+            bool isFound = false;
+            for (int i = 0; i < procs.Length && !isFound; i++ )
             {
                 if (procs[i].Id == id)
                 {
-                    skip = true;
+                    isFound = true;
                 }
             }
-            return skip;
+            return isFound;
         }
 
     }
