@@ -962,7 +962,7 @@ namespace ProjectForm
             // One item per MapData row. Its name is the row's "name" value and its text is that
             // value's translation. Every item starts checked, and clicking any of them rebuilds
             // all headers through Column_Click.
-            dtMapData = ds.Tables["MapData"];
+            dtMapData = ds.Tables[DataManager.STR_SHOWN_MAP_DATA];
             for (int i = 0; i < dtMapData.Rows.Count; i++)
             {
                 topItem = new ToolStripMenuItem();
@@ -1015,7 +1015,7 @@ namespace ProjectForm
             DataSet ds = theDBManager.getRS1DataSet();
 
             // for each column in PROJECT_DATA, get the column header from the language table using the column name as ID            
-            foreach (DataColumn col in ds.Tables["ProjectData"].Columns)
+            foreach (DataColumn col in ds.Tables[DataManager.STR_SHOWN_PROJECT_DATA].Columns)
             {
                 //RET tab column headers
                 lsvTemplate.Columns.Add(col.ColumnName, LanguageTool.translateWordWithId(col.ColumnName).ToString());
@@ -1118,21 +1118,21 @@ namespace ProjectForm
             if (sTabName.Equals("tabNew"))
             {
                 // Templates come from the RS1 data set's TemplateData table.
-                dtData = theDBManager.getRS1DataSet().Tables["TemplateData"];
+                dtData = theDBManager.getRS1DataSet().Tables[DataManager.STR_SHOWN_TEMPLATE_DATA];
                 lsvTemp = this.lsvTemplate;
             }
             else if (sTabName.Equals("tabRET"))
             {
                 // Loading RET data is the only place where the RET header row becomes visible and
                 // clickable.
-                dtData = theDBManager.getRETDataSet().Tables["ProjectData"];
+                dtData = theDBManager.getRETDataSet().Tables[DataManager.STR_SHOWN_PROJECT_DATA];
                 lsvTemp = this.lsvProjectsRET;
                 lsvProjectsRET.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Clickable;
             }
             else // "tabCaseStudy"
             {
                 // Case studies come from the RS1 data set's ProjectData table.
-                dtData = theDBManager.getRS1DataSet().Tables["ProjectData"];
+                dtData = theDBManager.getRS1DataSet().Tables[DataManager.STR_SHOWN_PROJECT_DATA];
                 lsvTemp = this.lsvProject;
             }
 
@@ -1242,12 +1242,12 @@ namespace ProjectForm
         /// </summary>
         private void btnPath_Click(object sender, EventArgs e)
         {
-            // Browse button: "Open Now" is passed to setTheRETPath. A true result means a file was
+            // Browse button: STR_OPEN_DIALOG_DIRECTLY is passed to setTheRETPath. A true result means a file was
             // chosen and loaded.
             try
             {
                 // Try to open the file.
-                bool retVal = theDBManager.setTheRETPath("Open Now");
+                bool retVal = theDBManager.setTheRETPath(DBManager.STR_OPEN_DIALOG_DIRECTLY);
 
                 // If opening went Ok and the user really chose a File,
                 if (retVal)
@@ -1636,8 +1636,8 @@ namespace ProjectForm
                 // template row is selected.
                 if (isNew)
                 {
-                    ProjectId = "0";
-                    HelpId = "6000000";
+                    ProjectId = STR_DEFAULT_PROJECT_ID;
+                    HelpId = STR_DEFAULT_HELP_ID;
                     ProjectLanguage = "";
                 }
 
@@ -1721,7 +1721,7 @@ namespace ProjectForm
                 try
                 {
                     // Try to open the file.
-                    bool retVal = theDBManager.setTheRETPath("Open Now");
+                    bool retVal = theDBManager.setTheRETPath(DBManager.STR_OPEN_DIALOG_DIRECTLY);
                     
                     // If opening went Ok and the user really chose a File,
                     if (retVal)
@@ -1765,7 +1765,7 @@ namespace ProjectForm
                 try
                 {
                     // Try to open the file.
-                    bool retVal = theDBManager.setTheRETPath("Open Now");
+                    bool retVal = theDBManager.setTheRETPath(DBManager.STR_OPEN_DIALOG_DIRECTLY);
 
                     // If opening went Ok and the user really chose a File,
                     if (retVal)

@@ -71,7 +71,7 @@ namespace ProjectForm.Model.Data
             // Project data is fetched before the save prompt, so it happens even if the user later
             // cancels.
             DataManager.getInstance().returnCorrespondingDataForProject(sProjectId, isFromRS1, isTemplate, isTranslating);
-            RETScreenWorkbook.getInstance().selectRange("D14", "CHP_Intro");
+            RETScreenWorkbook.getInstance().selectRange("D14", RETScreenWorkbook.START_SHEET);
 
             // save current project?
             Boolean bSavedState = false;
@@ -133,7 +133,7 @@ namespace ProjectForm.Model.Data
 
             // Runs whether or not the project was loaded, so the same cell is selected in both
             // cases.
-            RETScreenWorkbook.getInstance().selectRange("D14", "CHP_Intro");
+            RETScreenWorkbook.getInstance().selectRange("D14", RETScreenWorkbook.START_SHEET);
         }
 
         public void importValueLoop(Loading frmLoadRunning, Boolean isFromRS1, String sLanguage)
@@ -141,8 +141,8 @@ namespace ProjectForm.Model.Data
             // Project values come from either data set, but the map table below is always read
             // from the RS1 data set.
             DataSet pds = ( isFromRS1 ? DBManager.getInstance().getRS1DataSet() : DBManager.getInstance().getRETDataSet());
-            DataTable dtbCompleteProjectData = pds.Tables["CompleteProjectData"];
-            DataTable dtbCompleteMapData = DBManager.getInstance().getRS1DataSet().Tables["CompleteMapData"];
+            DataTable dtbCompleteProjectData = pds.Tables[DataManager.STR_COMPLETE_PROJECT_DATA];
+            DataTable dtbCompleteMapData = DBManager.getInstance().getRS1DataSet().Tables[DataManager.STR_COMPLETE_MAP_DATA];
 
             object[,] pArray;
             object[,] mArray;

@@ -100,7 +100,7 @@ namespace ProjectForm.Model.Tools
             {
                 try
                 {
-                    theExcelApp = (Excel9.Application)Marshal.GetActiveObject("Excel.Application");
+                    theExcelApp = (Excel9.Application)Marshal.GetActiveObject(EXCELAPP_CLSID);
                     isExcelWasAlreadyOpened = true;
                     isOpened = true;
                 }

@@ -13,6 +13,7 @@
 using System;
 using System.Collections.Generic;
 using ProjectForm.Model.Database;
+using ProjectForm.Model.Data;
 using System.Data;
 using System.Windows.Forms;
 using System.Globalization;
@@ -267,7 +268,7 @@ namespace ProjectForm.Model.Tools
         {
             // The table is fetched from DBManager on every call. Rows are read by column name, so
             // the table needs an "id" column, an "English" column and a column named by sLanguage.
-            DataTable dt = DBManager.getInstance().getRS1DataSet().Tables["LanguageData"];
+            DataTable dt = DBManager.getInstance().getRS1DataSet().Tables[DataManager.STR_LANGUAGE_DATA];
             string sWord = "";
             string sWordToReturn = "";
 
@@ -309,7 +310,7 @@ namespace ProjectForm.Model.Tools
             // Same scan as translateWordWithId, but it reads the column named by sOriginalLanguage
             // and never touches sLanguage. translateFormulasWithSheetNameIn uses it to learn how a
             // sheet name is written in the language the text came from.
-            DataTable dt = DBManager.getInstance().getRS1DataSet().Tables["LanguageData"];
+            DataTable dt = DBManager.getInstance().getRS1DataSet().Tables[DataManager.STR_LANGUAGE_DATA];
             string sWord = "";
             string sWordToReturn = "";
 
@@ -364,7 +365,7 @@ namespace ProjectForm.Model.Tools
             // calls from splitting again and keeps the recursion to one level of splitting.
             // isTrimmingTheWord is true only in the inner call made after trimming; there a miss
             // returns the word unchanged instead of trimming again.
-            DataTable dt = DBManager.getInstance().getRS1DataSet().Tables["LanguageData"];
+            DataTable dt = DBManager.getInstance().getRS1DataSet().Tables[DataManager.STR_LANGUAGE_DATA];
             bool isFound = false;
             bool leadingSpaceTrimmed = false;
             bool trailingSpaceTrimmed = false;
@@ -829,7 +830,7 @@ namespace ProjectForm.Model.Tools
             {
                 // All columns are scanned without stopping; a match sets both the flag and the
                 // shared field.
-                foreach (DataColumn dc in DBManager.getInstance().getRS1DataSet().Tables["LanguageName"].Columns)
+                foreach (DataColumn dc in DBManager.getInstance().getRS1DataSet().Tables[DataManager.STR_LANGUAGE_NAME].Columns)
                 {
                     if (dc.ColumnName.ToLower().Equals(strLanguage.ToLower()))
                     {
