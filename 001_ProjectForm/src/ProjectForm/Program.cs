@@ -97,7 +97,7 @@ namespace ProjectForm
 
                           // strArg is already lower-cased, so "-E" and "-e" both match.
                           if (strArg.Equals("-e") || strArg.Equals("-v") || strArg.Equals("-r") ||
-                              strArg.ToLower().Equals("-f") || strArg.Equals("-c")||
+                              strArg.Equals("-f") || strArg.Equals("-c")||
                               strArg.Equals("-cdb"))
                           {
 
@@ -165,7 +165,7 @@ namespace ProjectForm
                        {
                           // The controller's constructor receives the full argument list,
                           // including any "-l" value.
-                          Retscreen controleur = new Retscreen(args);
+                          new Retscreen(args);
                        }
                     }
                     else

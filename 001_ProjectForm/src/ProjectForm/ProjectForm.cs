@@ -1707,7 +1707,6 @@ namespace ProjectForm
             // Ctrl+P previews the case study list, whichever list has focus.
             if (e.Control && e.KeyCode == Keys.P)
             {
-                sender.GetType();
                 if (lsvProject.PageSetup())
                 {
                     lsvProject.PrintPreview();

@@ -212,8 +212,8 @@ namespace ProjectForm.Model.Data
                     // (the first four digits) and its bookmark (the first three capitals); other
                     // rows keep the values from the last row with a positive id.
                     dRow = (DataRow)mapDataTable.Select("id = '" + iId + "'").GetValue(0);
-                    sIdFormula = (String)numPattern.Match(dRow.ItemArray.GetValue(2).ToString()).Value;
-                    bookmark = (String)bookPattern.Match(dRow.ItemArray.GetValue(2).ToString()).Value;
+                    sIdFormula = numPattern.Match(dRow.ItemArray.GetValue(2).ToString()).Value;
+                    bookmark = bookPattern.Match(dRow.ItemArray.GetValue(2).ToString()).Value;
                 }
                 //If the cell is in the energy model sheet, adjust it since we have a new row inserted
                 if (bookmark.Equals("MOD") && Int32.Parse(sIdFormula) >= 640)
@@ -255,7 +255,7 @@ namespace ProjectForm.Model.Data
                                 if (testError)
                                     sFormulaString = sFormulaString.Replace(op.Value, "!R[-" + 9.ToString() + "]C");
                                 else
-                                    sFormulaString = sFormulaString.Replace(op.Value, (String)"!R[-" + 9.ToString() + "]C[" + offsetCol + "]");
+                                    sFormulaString = sFormulaString.Replace(op.Value, "!R[-" + 9.ToString() + "]C[" + offsetCol + "]");
                             }
                             // string.Replace rewrites every occurrence of the matched text in the
                             // formula, not only the current match.
@@ -286,7 +286,7 @@ namespace ProjectForm.Model.Data
                                 if (testError)
                                     sFormulaString = sFormulaString.Replace(op.Value, "R[-" + 9.ToString() + "]C");
                                 else
-                                    sFormulaString = sFormulaString.Replace(op.Value, (String)"R[-" + 9.ToString() + "]C[" + offsetCol + "]");
+                                    sFormulaString = sFormulaString.Replace(op.Value, "R[-" + 9.ToString() + "]C[" + offsetCol + "]");
                             }
                             projectDataArray[i, 2] = sFormulaString;
                             offsetRow = 0;
@@ -334,7 +334,7 @@ namespace ProjectForm.Model.Data
                                 if (testError)
                                     sFormulaString = sFormulaString.Replace(reference.Value, "'" + sSheetName + " '!R[" + 9.ToString() + "]C");
                                 else
-                                    sFormulaString = sFormulaString.Replace(reference.Value, (String)"'" + sSheetName + " '!R[" + 9.ToString() + "]C[" + offsetCol + "]");
+                                    sFormulaString = sFormulaString.Replace(reference.Value, "'" + sSheetName + " '!R[" + 9.ToString() + "]C[" + offsetCol + "]");
                             }
                             projectDataArray[i, 2] = sFormulaString;
                             offsetRow = 0;

@@ -266,7 +266,6 @@ namespace ProjectForm.Model.Tools
 
         private bool certifyExcelIsOpen(string path, int version)
         {
-            bool returnValue = false;
             string sPath = "";
             int count = 0;
             if (version == 8)
@@ -309,8 +308,7 @@ namespace ProjectForm.Model.Tools
                 }
                 return true;
             }
-            returnValue = certifyExcelIsOpen(path, version - 1);
-            return returnValue;
+            return certifyExcelIsOpen(path, version - 1);
         }
 
         internal bool selectWorkbook(string sFilePath)
@@ -614,9 +612,7 @@ namespace ProjectForm.Model.Tools
 
         internal object useExcelFunction(string FunctionName, object Param1, object Param2)
         {
-            object returnvalue = null;
-            returnvalue = theExcelWorkbook.Application.Run(FunctionName, Param1, Param2, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
-            return returnvalue;
+            return theExcelWorkbook.Application.Run(FunctionName, Param1, Param2, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
         }
 
         internal bool setApplicationVisible(bool setVisible)

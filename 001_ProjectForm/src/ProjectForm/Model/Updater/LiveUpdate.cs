@@ -30,7 +30,7 @@ namespace ProjectForm.Model.Updater
                     string newTempDownloadFilePath = Path.GetTempPath() + GetRandomFileName() + ".rsr";
                     FileDownloader theFileDownloader = new FileDownloader();
                     // Download the new file
-                    theFileDownloader.Download(RETSCREEN_XML_WEB_ADDRESS, newTempDownloadFilePath, (AutoResetEvent)null);
+                    theFileDownloader.Download(RETSCREEN_XML_WEB_ADDRESS, newTempDownloadFilePath, null);
 
                     // Old file information
                     string oldRetscreenRSR = Path.GetFullPath((string)RETScreenRegistry.ReadRSKey(RETScreenRegKey.MachineProgramPath)) + RETSCREEN_XML_LOCAL_NAME;
