@@ -86,31 +86,31 @@ namespace ProjectForm.Model.Data
             {
                 // Yes saves and then loads, No loads without saving, and Cancel (or closing the
                 // save dialog) leaves bSavedState false so nothing is imported.
-                DialogResult frmResault = MessageBox.Show(LanguageTool.translateWordWithId("saveChanges") + "?", LanguageTool.translateWordWithId("ToolbarName"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
-                if (frmResault == DialogResult.Yes)
+                DialogResult frmResult = MessageBox.Show(LanguageTool.translateWordWithId("saveChanges") + "?", LanguageTool.translateWordWithId("ToolbarName"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
+                if (frmResult == DialogResult.Yes)
                 {
                     RETScreenWorkbook.getInstance().ensureExcelIsOpened(sFilePath);
 
                     String sUserVersionFilePath = (String)RETScreenRegistry.ReadRSKey(RETScreenRegKey.UserLastSavedRET);
-                    String sIntialFileName;
+                    String sInitialFileName;
                     // The dialog starts from the last saved path read from the registry, or from
                     // the cleaned project name plus ".ret" when that path is empty.
-                    if (sUserVersionFilePath == "") sIntialFileName = FileTool.CleanFilename(RETScreenWorkbook.getInstance().getParameterValue("ProjectName") + ".ret");
-                    else sIntialFileName = sUserVersionFilePath;
+                    if (sUserVersionFilePath == "") sInitialFileName = FileTool.CleanFilename(RETScreenWorkbook.getInstance().getParameterValue("ProjectName") + ".ret");
+                    else sInitialFileName = sUserVersionFilePath;
 
                     SaveFileDialog svfFile = new SaveFileDialog();
-                    svfFile.FileName = sIntialFileName;
+                    svfFile.FileName = sInitialFileName;
                     svfFile.DefaultExt = "ret";
                     svfFile.AddExtension = true;
                     svfFile.CheckPathExists = false;
                     svfFile.CheckFileExists = false;
                     svfFile.OverwritePrompt = false;
-                    frmResault = svfFile.ShowDialog();
+                    frmResult = svfFile.ShowDialog();
                     String sPath = svfFile.FileName;
                     svfFile.Dispose();
                     // Only a confirmed dialog exports the data and records the path; cancelling
                     // the dialog aborts the load like Cancel.
-                    if (frmResault == DialogResult.OK)
+                    if (frmResult == DialogResult.OK)
                     {
                         RETScreenWorkbook.getInstance().exportProjectData(sPath);
                         RETScreenWorkbook.getInstance().setLastRETFilePath(sPath);
@@ -118,7 +118,7 @@ namespace ProjectForm.Model.Data
                     }
                     else bSavedState = false;
                 }
-                else if (frmResault == DialogResult.No) bSavedState = true;
+                else if (frmResult == DialogResult.No) bSavedState = true;
                 else bSavedState = false;
             }
 
